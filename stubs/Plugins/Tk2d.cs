@@ -1,0 +1,127 @@
+// Stand-in for the 2D Toolkit (tk2d) plug-in: tk2dUIItem (the button: OnDown / OnUp / OnClick events
+// and its inspector's sendMessageTarget + SendMessageOn...MethodName wiring), tk2dSprite,
+// tk2dCamera and tk2dSpriteAnimator. Nothing is drawn and no touch is read: the host and tests
+// press a button with SimulateDown / SimulateUp / SimulateClick (a tap is all three in that order).
+using System;
+using UnityEngine;
+
+public class tk2dUIItem : MonoBehaviour
+{
+	public GameObject sendMessageTarget = null;
+	public string SendMessageOnDownMethodName = "";
+	public string SendMessageOnUpMethodName = "";
+	public string SendMessageOnClickMethodName = "";
+
+	public event Action OnDown;
+	public event Action OnUp;
+	public event Action OnClick;
+
+	bool isPressed;
+
+	public bool IsPressed
+	{
+		get { return isPressed; }
+	}
+
+	/// <summary>
+	/// A touch reaches the button only while its object is active and its collider (if it has
+	/// one) is enabled: scripts block taps by switching the collider off.
+	/// </summary>
+	public bool IsTouchable
+	{
+		get
+		{
+			if (!gameObject.activeInHierarchy)
+				return false;
+			Collider c = GetComponent<Collider>();
+			return c == null || c.enabled;
+		}
+	}
+
+	/// <summary>Host hook: the finger goes down on the button.</summary>
+	public void SimulateDown()
+	{
+		if (!IsTouchable)
+			return;
+		isPressed = true;
+		raise(OnDown, SendMessageOnDownMethodName);
+	}
+
+	/// <summary>Host hook: the finger lifts from the button.</summary>
+	public void SimulateUp()
+	{
+		if (!IsTouchable)
+			return;
+		isPressed = false;
+		raise(OnUp, SendMessageOnUpMethodName);
+	}
+
+	/// <summary>Host hook: the button is clicked (down and up on it).</summary>
+	public void SimulateClick()
+	{
+		if (!IsTouchable)
+			return;
+		raise(OnClick, SendMessageOnClickMethodName);
+	}
+
+	// An exception in a handler is printed and the game goes on, as in Unity.
+	void raise(Action handlers, string methodName)
+	{
+		try
+		{
+			if (handlers != null)
+				handlers();
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
+		if (sendMessageTarget != null && !string.IsNullOrEmpty(methodName))
+			sendMessageTarget.SendMessage(methodName, this, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+public class tk2dSprite : MonoBehaviour
+{
+	public int spriteId;
+	public Color color = Color.white;
+
+	public void SetSprite(int newSpriteId)
+	{
+		spriteId = newSpriteId;
+	}
+}
+
+public class tk2dCamera : MonoBehaviour
+{
+}
+
+public class tk2dSpriteAnimator : MonoBehaviour
+{
+	string playing;
+
+	public bool Playing
+	{
+		get { return playing != null; }
+	}
+
+	public void Play()
+	{
+		playing = "default";
+	}
+
+	public void Play(string name)
+	{
+		playing = name;
+	}
+
+	public bool IsPlaying(string name)
+	{
+		return playing == name;
+	}
+
+	public void Stop()
+	{
+		playing = null;
+	}
+}
