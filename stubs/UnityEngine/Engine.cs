@@ -39,7 +39,8 @@ namespace UnityEngine {
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
 		public static void Reset() {
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) destroyNow(go);
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
