@@ -29,9 +29,9 @@ public class InAppHandler : MonoBehaviour {
 
 
 	static bool initialized=false;
-	public static event Action<bool> AdStatusRecieved;
+	public static event Action<bool> AdStatusRecieved = delegate {};
 	public static bool areAdsDisabled=false;
-	public static event Action<int> CashPurchased;
+	public static event Action<int> CashPurchased = delegate {};
 	public static event Action ContinuePurchased;
 	public static event Action AirstrikePurchased;
 	bool doneInit;

@@ -23,6 +23,8 @@ public class LaserMissile : MonoBehaviour {
 
 	public void fire(Vector3 startPos) {
 		playerPos = startPos;
+		meshRenderer.enabled = true;
+		collider.enabled = false;
 		blast.Stop ();
 		setValueDetails ();
 		target = getTarget ();

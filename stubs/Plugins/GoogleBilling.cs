@@ -176,7 +176,7 @@ namespace Prime31
 {
 	public static class Utils
 	{
-		/// <summary>Prints a list (each item on its own line) or a single object.</summary>
+		/// <summary>Prints an object, or a list as [item, item].</summary>
 		public static void logObject(object obj)
 		{
 			System.Collections.IEnumerable list = obj as System.Collections.IEnumerable;
@@ -185,14 +185,10 @@ namespace Prime31
 				Debug.Log(obj == null ? "null" : obj.ToString());
 				return;
 			}
-			int count = 0;
+			List<string> items = new List<string>();
 			foreach (object item in list)
-			{
-				Debug.Log(item == null ? "null" : item.ToString());
-				count++;
-			}
-			if (count == 0)
-				Debug.Log("(empty)");
+				items.Add(item == null ? "null" : item.ToString());
+			Debug.Log("[" + string.Join(", ", items) + "]");
 		}
 	}
 }

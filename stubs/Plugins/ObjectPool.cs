@@ -42,13 +42,18 @@ public sealed class ObjectPool : MonoBehaviour
 			return;
 		List<GameObject> list = new List<GameObject>();
 		instance.pooledObjects.Add(prefab, list);
+		if (initialPoolSize <= 0)
+			return;
+		// The copies are made from the prefab switched off, so they wait inactive (no Awake yet).
+		bool active = prefab.activeSelf;
+		prefab.SetActive(false);
 		while (list.Count < initialPoolSize)
 		{
 			GameObject obj = (GameObject)Object.Instantiate(prefab);
 			obj.transform.parent = instance.transform;
-			obj.SetActive(false);
 			list.Add(obj);
 		}
+		prefab.SetActive(active);
 	}
 
 	public static T Spawn<T>(T prefab, Transform parent, Vector3 position, Quaternion rotation) where T : Component

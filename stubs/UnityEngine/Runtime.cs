@@ -254,6 +254,8 @@ namespace UnityEngine {
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - center - o;
 			float tMin = 0f, tMax = float.MaxValue;
 			float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, half = { size.x / 2, size.y / 2, size.z / 2 };
+			// As in Unity, a ray that starts inside a collider does not hit it.
+			if (Math.Abs(os[0]) <= half[0] && Math.Abs(os[1]) <= half[1] && Math.Abs(os[2]) <= half[2]) return false;
 			for (int i = 0; i < 3; i++) {
 				if (Math.Abs(ds[i]) < 1e-9f) {
 					if (Math.Abs(os[i]) > half[i]) return false;
