@@ -95,6 +95,7 @@ public class LevelSelection : MonoBehaviour {
 	public void onLevelButton()
 	{
 		topBar.btnBack.gameObject.SetActive(true);
+		Constants.StoreFromMenu = Constants.LevelSwitchFromMenu;
 		store.gameObject.SetActive(true);
 	}
 

@@ -1,10 +1,14 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Small helpers the scripts share: sounds, random numbers, pause, labels and frame sync.
 /// </summary>
 public class Methods {
+
+	// The latest count started on each label; an older count on the same label stops.
+	static Dictionary<TextMesh, int> textCounts = new Dictionary<TextMesh, int>();
 
 	public static void playSound(AudioSource source)
 	{
@@ -57,19 +61,25 @@ public class Methods {
 	/// </summary>
 	public static void AnimateText(MonoBehaviour mb, TextMesh txt, float from, float to, float seconds)
 	{
-		mb.StartCoroutine(countText(txt, from, to, seconds));
+		int count;
+		textCounts.TryGetValue(txt, out count);
+		textCounts[txt] = ++count;
+		mb.StartCoroutine(countText(txt, from, to, seconds, count));
 	}
 
-	private static IEnumerator countText(TextMesh txt, float from, float to, float seconds)
+	private static IEnumerator countText(TextMesh txt, float from, float to, float seconds, int count)
 	{
 		float t = 0f;
 		while(t < seconds)
 		{
+			if(textCounts[txt] != count)
+				yield break;
 			txt.text = ((int)Mathf.Lerp(from, to, t / seconds)).ToString();
 			yield return null;
 			t += Time.unscaledDeltaTime;
 		}
-		txt.text = ((int)to).ToString();
+		if(textCounts[txt] == count)
+			txt.text = ((int)to).ToString();
 	}
 
 	/// <summary>
