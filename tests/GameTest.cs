@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts the game as a fresh install: a new engine, the game's statics as at launch, empty
-// PlayerPrefs, a fixed random seed, then the host's start (Splash) and the actions a player types.
+// PlayerPrefs and a fixed random seed; the first action starts the host (Splash).
 public abstract class GameTest
 {
 	// The game's static fields as at launch, read before any test runs.
@@ -24,11 +24,16 @@ public abstract class GameTest
 		foreach ((FieldInfo field, object value) in launch)
 			field.SetValue(null, value is Array ? ((Array)value).Clone() : value is ICollection ? Activator.CreateInstance(value.GetType(), value) : value);
 		UnityEngine.Random.InitState(1);
-		Player.start();
 	}
 
-	protected static void act(params string[] actions)
+	bool started;
+
+	// The first action starts the game, so a test may set up PlayerPrefs or the platform before it.
+	protected void act(params string[] actions)
 	{
+		if (!started)
+			Player.start();
+		started = true;
 		foreach (string a in actions)
 			Player.act(a);
 	}
