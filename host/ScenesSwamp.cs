@@ -54,6 +54,7 @@ public static partial class Scenes
 		end.rateUs = rateUs(end.gameObject);
 
 		bounds();
+		checkPoint(look);
 		// LaserMissile flies at misc when no enemy is out.
 		Build.at(Build.obj("Misc", null, "misc"), 0f, 30f, 90f);
 	}
@@ -512,6 +513,26 @@ public static partial class Scenes
 		// Win and fail sounds: blank.
 		Build.fill(s);
 		return s;
+	}
+
+	// The small parts of the scene: the arrow-key camera move on the Main Camera, and behind the ship the
+	// checkpoint's gun stand, a turret and a smooth-look gun that fire the bullets, a crocodile and a
+	// marker that keeps its rotation.
+	static void checkPoint(MouseLook look)
+	{
+		look.gameObject.AddComponent<CameraMove>();
+		GameObject go = Build.at(Build.obj("CheckPoint"), 0f, EYE, -20f);
+		Build.fill(go.AddComponent<CheckPointGuns>());
+		Turret turret = Build.add<Turret>("Turret", go);
+		turret.bulletPrefab = look.bulletPrefab;
+		turret.gun = Build.obj("TurretGun", turret.gameObject).transform;
+		Build.obj("Marker", turret.gameObject).AddComponent<FixedRotation>();
+		Build.add<SimpleSmoothMouseLook>("SmoothLook", go).bulletPrefab = look.bulletPrefab;
+		Animation anim = Build.add<Animation>("Crocodile", go);
+		foreach (string clip in new[] { "Bite_Attack", "Die", "Idle", "Swim", "Walk" })
+			anim.AddClip(new AnimationClip(), clip);
+		anim.gameObject.AddComponent<CrocodileAnimator>();
+		anim.gameObject.AddComponent<CrocodileMovement>();
 	}
 
 	// Trigger walls named "bound…" around the play area: an enemy that flies into one starts again from its
