@@ -19,8 +19,7 @@ public enum LeanTweenType
 
 public class LTDescr
 {
-	internal enum TweenAction { MOVE, MOVE_X, MOVE_Y, MOVE_Z, MOVE_LOCAL, MOVE_LOCAL_X, MOVE_LOCAL_Y, MOVE_LOCAL_Z,
-		SCALE, SCALE_X, SCALE_Y, SCALE_Z, ROTATE, ROTATE_X, ROTATE_Y, ROTATE_Z, VALUE, CALLBACK }
+	internal enum TweenAction { MOVE, MOVE_X, MOVE_Y, MOVE_Z, MOVE_LOCAL, MOVE_LOCAL_Y, SCALE, ROTATE_X, ROTATE_Y, VALUE }
 
 	public GameObject gameObject;
 	public float time;
@@ -32,13 +31,11 @@ public class LTDescr
 	public LeanTweenType tweenType = LeanTweenType.linear;
 	public bool useEstimatedTime;
 	public Vector3 from, to;
-	public object onUpdateParam, onCompleteParam;
+	public object onUpdateParam;
 
 	internal TweenAction type;
 	internal bool hasTarget, hasInitialized;
 	internal Action onComplete;
-	internal Action<object> onCompleteObject;
-	internal Action<float> onUpdateFloat;
 	internal Action<float, object> onUpdateFloatObject;
 	Func<float, float> ease = TweenEasing.get("linear");
 
@@ -61,23 +58,12 @@ public class LTDescr
 		return this;
 	}
 
-	public LTDescr setIgnoreTimeScale(bool useUnScaledTime)
-	{
-		return setUseEstimatedTime(useUnScaledTime);
-	}
-
 	/// <summary>repeat is how many times the tween plays in all; a negative count plays forever.</summary>
 	public LTDescr setRepeat(int repeat)
 	{
 		loopCount = repeat;
 		if (loopType == LeanTweenType.once && (repeat > 1 || repeat < 0))
 			loopType = LeanTweenType.clamp;
-		return this;
-	}
-
-	public LTDescr setLoopOnce()
-	{
-		loopType = LeanTweenType.once;
 		return this;
 	}
 
@@ -89,47 +75,17 @@ public class LTDescr
 		return this;
 	}
 
+	// Plays forever, each way in turn.
 	public LTDescr setLoopPingPong()
 	{
-		return setLoopPingPong(-1);
-	}
-
-	/// <summary>Each way counts as one play; a negative count plays forever.</summary>
-	public LTDescr setLoopPingPong(int loops)
-	{
 		loopType = LeanTweenType.pingPong;
-		loopCount = loops == 0 ? -1 : loops;
+		loopCount = -1;
 		return this;
 	}
 
 	public LTDescr setOnComplete(Action onComplete)
 	{
 		this.onComplete = onComplete;
-		return this;
-	}
-
-	public LTDescr setOnComplete(Action<object> onComplete)
-	{
-		onCompleteObject = onComplete;
-		return this;
-	}
-
-	public LTDescr setOnComplete(Action<object> onComplete, object onCompleteParam)
-	{
-		onCompleteObject = onComplete;
-		this.onCompleteParam = onCompleteParam;
-		return this;
-	}
-
-	public LTDescr setOnCompleteParam(object onCompleteParam)
-	{
-		this.onCompleteParam = onCompleteParam;
-		return this;
-	}
-
-	public LTDescr setOnUpdate(Action<float> onUpdate)
-	{
-		onUpdateFloat = onUpdate;
 		return this;
 	}
 
@@ -186,20 +142,10 @@ public class LTDescr
 			case TweenAction.MOVE_Y: from.x = t.position.y; break;
 			case TweenAction.MOVE_Z: from.x = t.position.z; break;
 			case TweenAction.MOVE_LOCAL: from = t.localPosition; break;
-			case TweenAction.MOVE_LOCAL_X: from.x = t.localPosition.x; break;
 			case TweenAction.MOVE_LOCAL_Y: from.x = t.localPosition.y; break;
-			case TweenAction.MOVE_LOCAL_Z: from.x = t.localPosition.z; break;
 			case TweenAction.SCALE: from = t.localScale; break;
-			case TweenAction.SCALE_X: from.x = t.localScale.x; break;
-			case TweenAction.SCALE_Y: from.x = t.localScale.y; break;
-			case TweenAction.SCALE_Z: from.x = t.localScale.z; break;
-			case TweenAction.ROTATE:
-				from = t.eulerAngles;
-				to = new Vector3(LeanTween.closestRot(from.x, to.x), LeanTween.closestRot(from.y, to.y), LeanTween.closestRot(from.z, to.z));
-				break;
 			case TweenAction.ROTATE_X: from.x = t.eulerAngles.x; to.x = LeanTween.closestRot(from.x, to.x); break;
 			case TweenAction.ROTATE_Y: from.x = t.eulerAngles.y; to.x = LeanTween.closestRot(from.x, to.x); break;
-			case TweenAction.ROTATE_Z: from.x = t.eulerAngles.z; to.x = LeanTween.closestRot(from.x, to.x); break;
 		}
 	}
 
@@ -216,20 +162,11 @@ public class LTDescr
 			case TweenAction.MOVE_Y: t.position = new Vector3(t.position.x, val, t.position.z); break;
 			case TweenAction.MOVE_Z: t.position = new Vector3(t.position.x, t.position.y, val); break;
 			case TweenAction.MOVE_LOCAL: t.localPosition = v; break;
-			case TweenAction.MOVE_LOCAL_X: t.localPosition = new Vector3(val, t.localPosition.y, t.localPosition.z); break;
 			case TweenAction.MOVE_LOCAL_Y: t.localPosition = new Vector3(t.localPosition.x, val, t.localPosition.z); break;
-			case TweenAction.MOVE_LOCAL_Z: t.localPosition = new Vector3(t.localPosition.x, t.localPosition.y, val); break;
 			case TweenAction.SCALE: t.localScale = v; break;
-			case TweenAction.SCALE_X: t.localScale = new Vector3(val, t.localScale.y, t.localScale.z); break;
-			case TweenAction.SCALE_Y: t.localScale = new Vector3(t.localScale.x, val, t.localScale.z); break;
-			case TweenAction.SCALE_Z: t.localScale = new Vector3(t.localScale.x, t.localScale.y, val); break;
-			case TweenAction.ROTATE: t.eulerAngles = v; break;
 			case TweenAction.ROTATE_X: t.eulerAngles = new Vector3(val, t.eulerAngles.y, t.eulerAngles.z); break;
 			case TweenAction.ROTATE_Y: t.eulerAngles = new Vector3(t.eulerAngles.x, val, t.eulerAngles.z); break;
-			case TweenAction.ROTATE_Z: t.eulerAngles = new Vector3(t.eulerAngles.x, t.eulerAngles.y, val); break;
 		}
-		if (onUpdateFloat != null)
-			onUpdateFloat(val);
 		if (onUpdateFloatObject != null)
 			onUpdateFloatObject(val, onUpdateParam);
 	}
@@ -238,8 +175,6 @@ public class LTDescr
 	{
 		if (onComplete != null)
 			onComplete();
-		if (onCompleteObject != null)
-			onCompleteObject(onCompleteParam);
 	}
 }
 
@@ -253,55 +188,22 @@ public static class LeanTween
 		Engine.OnReset += reset;
 	}
 
-	public static int tweensRunning
-	{
-		get { return tweens.Count; }
-	}
-
 	public static LTDescr move(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE, to, time); }
 	public static LTDescr moveX(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_X, new Vector3(to, 0f, 0f), time); }
 	public static LTDescr moveY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_Y, new Vector3(to, 0f, 0f), time); }
 	public static LTDescr moveZ(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_Z, new Vector3(to, 0f, 0f), time); }
 	public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_LOCAL, to, time); }
-	public static LTDescr moveLocalX(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_LOCAL_X, new Vector3(to, 0f, 0f), time); }
 	public static LTDescr moveLocalY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_LOCAL_Y, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr moveLocalZ(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_LOCAL_Z, new Vector3(to, 0f, 0f), time); }
 	public static LTDescr scale(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.TweenAction.SCALE, to, time); }
-	public static LTDescr scaleX(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.SCALE_X, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr scaleY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.SCALE_Y, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr scaleZ(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.SCALE_Z, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr rotate(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.TweenAction.ROTATE, to, time); }
 	public static LTDescr rotateX(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.ROTATE_X, new Vector3(to, 0f, 0f), time); }
 	public static LTDescr rotateY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.ROTATE_Y, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr rotateZ(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.ROTATE_Z, new Vector3(to, 0f, 0f), time); }
-
-	public static LTDescr value(GameObject gameObject, float from, float to, float time)
-	{
-		LTDescr d = add(gameObject, LTDescr.TweenAction.VALUE, new Vector3(to, 0f, 0f), time);
-		d.from = new Vector3(from, 0f, 0f);
-		return d;
-	}
-
-	public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
-	{
-		return value(gameObject, from, to, time).setOnUpdate(callOnUpdate);
-	}
 
 	public static LTDescr value(GameObject gameObject, Action<float, object> callOnUpdate, float from, float to, float time)
 	{
-		LTDescr d = value(gameObject, from, to, time);
+		LTDescr d = add(gameObject, LTDescr.TweenAction.VALUE, new Vector3(to, 0f, 0f), time);
+		d.from = new Vector3(from, 0f, 0f);
 		d.onUpdateFloatObject = callOnUpdate;
 		return d;
-	}
-
-	public static LTDescr delayedCall(float delayTime, Action callback)
-	{
-		return add(null, LTDescr.TweenAction.CALLBACK, Vector3.zero, delayTime).setOnComplete(callback);
-	}
-
-	public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
-	{
-		return add(gameObject, LTDescr.TweenAction.CALLBACK, Vector3.zero, delayTime).setOnComplete(callback);
 	}
 
 	/// <summary>Stops the object's tweens where they are; their onComplete is not called.</summary>
@@ -310,18 +212,8 @@ public static class LeanTween
 		tweens.RemoveAll(d => d.hasTarget && (object)d.gameObject == (object)gameObject);
 	}
 
-	public static void cancel(LTDescr descr)
-	{
-		tweens.Remove(descr);
-	}
-
-	public static bool isTweening(GameObject gameObject)
-	{
-		return tweens.Exists(d => d.hasTarget && (object)d.gameObject == (object)gameObject);
-	}
-
 	/// <summary>The angle equal to to (mod 360) that lies nearest from, so a rotation takes the short way.</summary>
-	public static float closestRot(float from, float to)
+	internal static float closestRot(float from, float to)
 	{
 		float minusWhole = 0f - (360f - to);
 		float plusWhole = 360f + to;

@@ -56,24 +56,9 @@ public sealed class ObjectPool : MonoBehaviour
 		prefab.SetActive(active);
 	}
 
-	public static T Spawn<T>(T prefab, Transform parent, Vector3 position, Quaternion rotation) where T : Component
-	{
-		return Spawn(prefab.gameObject, parent, position, rotation).GetComponent<T>();
-	}
-
-	public static T Spawn<T>(T prefab, Vector3 position, Quaternion rotation) where T : Component
-	{
-		return Spawn(prefab, null, position, rotation);
-	}
-
 	public static T Spawn<T>(T prefab, Vector3 position) where T : Component
 	{
-		return Spawn(prefab, null, position, Quaternion.identity);
-	}
-
-	public static T Spawn<T>(T prefab) where T : Component
-	{
-		return Spawn(prefab, null, Vector3.zero, Quaternion.identity);
+		return Spawn(prefab.gameObject, null, position, Quaternion.identity).GetComponent<T>();
 	}
 
 	public static GameObject Spawn(GameObject prefab, Transform parent, Vector3 position, Quaternion rotation)
@@ -98,16 +83,6 @@ public sealed class ObjectPool : MonoBehaviour
 		return obj;
 	}
 
-	public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation)
-	{
-		return Spawn(prefab, null, position, rotation);
-	}
-
-	public static GameObject Spawn(GameObject prefab, Vector3 position)
-	{
-		return Spawn(prefab, null, position, Quaternion.identity);
-	}
-
 	static GameObject place(GameObject obj, Transform parent, Vector3 position, Quaternion rotation)
 	{
 		Transform trans = obj.transform;
@@ -115,11 +90,6 @@ public sealed class ObjectPool : MonoBehaviour
 		trans.localPosition = position;
 		trans.localRotation = rotation;
 		return obj;
-	}
-
-	public static void Recycle<T>(T obj) where T : Component
-	{
-		Recycle(obj.gameObject);
 	}
 
 	public static void Recycle(GameObject obj)
@@ -136,20 +106,6 @@ public sealed class ObjectPool : MonoBehaviour
 			Object.Destroy(obj);
 	}
 
-	public static int CountPooled<T>(T prefab) where T : Component
-	{
-		List<GameObject> list;
-		return instance.pooledObjects.TryGetValue(prefab.gameObject, out list) ? list.Count : 0;
-	}
-
-	public static int CountSpawned<T>(T prefab) where T : Component
-	{
-		int count = 0;
-		foreach (GameObject p in instance.spawnedObjects.Values)
-			if (p == prefab.gameObject)
-				count++;
-		return count;
-	}
 }
 
 public static class ObjectPoolExtensions
@@ -159,58 +115,18 @@ public static class ObjectPoolExtensions
 		ObjectPool.CreatePool(prefab, 0);
 	}
 
-	public static void CreatePool<T>(this T prefab, int initialPoolSize) where T : Component
-	{
-		ObjectPool.CreatePool(prefab, initialPoolSize);
-	}
-
-	public static void CreatePool(this GameObject prefab)
-	{
-		ObjectPool.CreatePool(prefab, 0);
-	}
-
-	public static void CreatePool(this GameObject prefab, int initialPoolSize)
-	{
-		ObjectPool.CreatePool(prefab, initialPoolSize);
-	}
-
-	public static T Spawn<T>(this T prefab, Transform parent, Vector3 position, Quaternion rotation) where T : Component
-	{
-		return ObjectPool.Spawn(prefab, parent, position, rotation);
-	}
-
 	public static T Spawn<T>(this T prefab, Vector3 position, Quaternion rotation) where T : Component
 	{
-		return ObjectPool.Spawn(prefab, null, position, rotation);
+		return ObjectPool.Spawn(prefab.gameObject, null, position, rotation).GetComponent<T>();
 	}
 
 	public static T Spawn<T>(this T prefab, Vector3 position) where T : Component
 	{
-		return ObjectPool.Spawn(prefab, null, position, Quaternion.identity);
-	}
-
-	public static T Spawn<T>(this T prefab) where T : Component
-	{
-		return ObjectPool.Spawn(prefab, null, Vector3.zero, Quaternion.identity);
-	}
-
-	public static GameObject Spawn(this GameObject prefab, Vector3 position, Quaternion rotation)
-	{
-		return ObjectPool.Spawn(prefab, null, position, rotation);
-	}
-
-	public static GameObject Spawn(this GameObject prefab, Vector3 position)
-	{
-		return ObjectPool.Spawn(prefab, null, position, Quaternion.identity);
+		return ObjectPool.Spawn(prefab, position);
 	}
 
 	public static void Recycle<T>(this T obj) where T : Component
 	{
-		ObjectPool.Recycle(obj);
-	}
-
-	public static void Recycle(this GameObject obj)
-	{
-		ObjectPool.Recycle(obj);
+		ObjectPool.Recycle(obj.gameObject);
 	}
 }

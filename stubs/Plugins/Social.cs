@@ -11,13 +11,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
-	{
-		string userName { get; }
-		string id { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
@@ -28,14 +22,6 @@ namespace UnityEngine.SocialPlatforms
 		string id { get; set; }
 		double percentCompleted { get; set; }
 		bool completed { get; }
-		DateTime lastReportedDate { get; }
-	}
-
-	public interface IScore
-	{
-		string leaderboardID { get; set; }
-		long value { get; set; }
-		DateTime date { get; }
 	}
 }
 
@@ -44,7 +30,8 @@ namespace UnityEngine
 	public static class Social
 	{
 		public static readonly List<IAchievement> ReportedAchievements = new List<IAchievement>();
-		public static readonly List<IScore> ReportedScores = new List<IScore>();
+		// Board id and score, in the order reported.
+		public static readonly List<KeyValuePair<string, long>> ReportedScores = new List<KeyValuePair<string, long>>();
 		static LocalUser user = new LocalUser();
 
 		static Social()
@@ -82,7 +69,7 @@ namespace UnityEngine
 			bool ok = user.authenticated;
 			if (ok)
 			{
-				ReportedScores.Add(new Score(board, score));
+				ReportedScores.Add(new KeyValuePair<string, long>(board, score));
 				Debug.Log("Social: score " + score + " on leaderboard " + board);
 			}
 			else
@@ -124,24 +111,14 @@ namespace UnityEngine
 				return;
 			}
 			Debug.Log("Social: leaderboard screen" + (boardId == null ? "" : " " + boardId));
-			foreach (IScore s in ReportedScores)
-				if (boardId == null || s.leaderboardID == boardId)
-					Debug.Log("Social:   " + s.leaderboardID + " " + s.value);
+			foreach (KeyValuePair<string, long> s in ReportedScores)
+				if (boardId == null || s.Key == boardId)
+					Debug.Log("Social:   " + s.Key + " " + s.Value);
 		}
 
 		class LocalUser : ILocalUser
 		{
 			bool signedIn;
-
-			public string userName
-			{
-				get { return "Player"; }
-			}
-
-			public string id
-			{
-				get { return "local-player"; }
-			}
 
 			public bool authenticated
 			{
@@ -151,7 +128,7 @@ namespace UnityEngine
 			public void Authenticate(Action<bool> callback)
 			{
 				signedIn = true;
-				Debug.Log("Social: signed in as " + userName);
+				Debug.Log("Social: signed in");
 				if (callback != null)
 					callback(true);
 			}
@@ -171,29 +148,13 @@ namespace UnityEngine
 			public double percentCompleted
 			{
 				get { return percent; }
-				set { percent = value; lastReportedDate = DateTime.Now; }
+				set { percent = value; }
 			}
 
 			public bool completed
 			{
 				get { return percent >= 100.0; }
 			}
-
-			public DateTime lastReportedDate { get; private set; }
-		}
-
-		class Score : IScore
-		{
-			public Score(string board, long value)
-			{
-				leaderboardID = board;
-				this.value = value;
-				date = DateTime.Now;
-			}
-
-			public string leaderboardID { get; set; }
-			public long value { get; set; }
-			public DateTime date { get; private set; }
 		}
 	}
 }
