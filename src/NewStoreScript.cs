@@ -655,7 +655,7 @@ public class NewStoreScript : MonoBehaviour
 			price = 100;
 			return price;
 		}
-		float rate = Mathf.Ceil((price*1.2f));
+		float rate = Mathf.Ceil((price*12/10f));
 		return (int)rate;
 	}
 	/// <summary>
@@ -685,7 +685,7 @@ public class NewStoreScript : MonoBehaviour
 			price = 9;
 			return price;
 		}
-		float rate = Mathf.Ceil((price*1.2f));
+		float rate = Mathf.Ceil((price*12/10f));
 		return (int)rate;
 	} 
 	/// <summary>

@@ -80,7 +80,6 @@ namespace UnityEngine {
 		internal bool activeFlag = true;
 		internal bool dontDestroy;
 		internal bool isPrefab;
-		internal bool destroyPending;
 		public string tag = "Untagged";
 		public int layer;
 
