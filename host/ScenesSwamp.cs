@@ -515,13 +515,13 @@ public static partial class Scenes
 		return s;
 	}
 
-	// The small parts of the scene: the arrow-key camera move on the Main Camera, and behind the ship the
-	// checkpoint's gun stand, a turret and a smooth-look gun that fire the bullets, a crocodile and a
+	// The small parts of the scene: the arrow-key camera move on the Main Camera, and behind and below the
+	// ship the checkpoint's gun stand, a turret and a smooth-look gun that fire the bullets, a crocodile and a
 	// marker that keeps its rotation.
 	static void checkPoint(MouseLook look)
 	{
 		look.gameObject.AddComponent<CameraMove>();
-		GameObject go = Build.at(Build.obj("CheckPoint"), 0f, EYE, -20f);
+		GameObject go = Build.at(Build.obj("CheckPoint"), 0f, EYE - 10f, -20f);
 		Build.fill(go.AddComponent<CheckPointGuns>());
 		Turret turret = Build.add<Turret>("Turret", go);
 		turret.bulletPrefab = look.bulletPrefab;
@@ -531,6 +531,7 @@ public static partial class Scenes
 		Animation anim = Build.add<Animation>("Crocodile", go);
 		foreach (string clip in new[] { "Bite_Attack", "Die", "Idle", "Swim", "Walk" })
 			anim.AddClip(new AnimationClip(), clip);
+		anim.clip = anim.GetClip("Idle");
 		anim.gameObject.AddComponent<CrocodileAnimator>();
 		anim.gameObject.AddComponent<CrocodileMovement>();
 	}

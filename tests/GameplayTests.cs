@@ -77,6 +77,7 @@ public class GameplayTests : LevelTest
 		// Gun 3's damage (20) takes the level's 30 health in two shots.
 		Assert.True(waitFor(() => text("HudEnemies") == "2", 2));
 		Assert.Equal(2, Constants.Bullet_Fired);
+		noErrors();
 	}
 
 	[Fact]
@@ -93,6 +94,7 @@ public class GameplayTests : LevelTest
 		Assert.True(waitFor(() => shown("BloodSplat") && flash(), 1));
 		Assert.True(waitFor(() => !green.sharkAlive(), 2));
 		Assert.Equal("1", text("HudEnemies"));
+		noErrors();
 	}
 
 	[Fact]
@@ -109,6 +111,7 @@ public class GameplayTests : LevelTest
 		Assert.False(shown("ReloadText"));
 		Assert.True(shown("BulletIcon5"));
 		Assert.InRange(Constants.Bullet_Fired, 1, 3);
+		noErrors();
 	}
 
 	[Fact]
@@ -118,6 +121,7 @@ public class GameplayTests : LevelTest
 		BlackSharkScript first = find<BlackSharkScript>();
 		Assert.True(waitFor(() => text("HudEnemies") == "2", 2));
 		Assert.Equal("dead", first.tag);
+		Assert.True(GameObject.Find("BloodEffect(Clone)").GetComponent<ParticleSystem>().isPlaying);
 		Assert.InRange(Constants.killBonus, 17, 20);
 		Assert.Equal(1, PreferenceManager.getKillShots());
 		Assert.True(logged(GPGSIds.achievement_first_kill));
@@ -130,6 +134,7 @@ public class GameplayTests : LevelTest
 		Assert.Equal(2, enemies().Length);
 		Assert.Contains(first.gameObject, enemies());
 		Assert.True(first.transform.position.x > 0f);
+		noErrors();
 	}
 
 	[Fact]
@@ -146,6 +151,7 @@ public class GameplayTests : LevelTest
 		Assert.False(shown("KillShotTarget"));
 		Assert.Equal(100f, health());
 		Assert.Equal("0", text("HudEnemies"));
+		noErrors();
 	}
 
 	[Fact]
@@ -167,6 +173,7 @@ public class GameplayTests : LevelTest
 		act("wait 10");
 		Assert.Equal(dead, health());
 		Assert.Single(Debug.History, l => l == "Player died");
+		noErrors();
 	}
 
 	[Fact]
@@ -190,6 +197,7 @@ public class GameplayTests : LevelTest
 		Assert.Equal(8, PreferenceManager.getPlayerCoins());
 		// The missile and the air strike kill the two sharks that are out.
 		Assert.True(waitFor(() => text("HudEnemies") == "0", 5));
+		noErrors();
 	}
 
 	[Fact]
@@ -208,6 +216,7 @@ public class GameplayTests : LevelTest
 		act("wait 7", "tap ShieldButton", "tap PowerRefillButton");
 		Assert.Equal(0.67f, barScale("PowerBar"), 3);
 		Assert.Equal("0", text("HudGems"));
+		noErrors();
 	}
 
 	[Fact]
@@ -227,5 +236,6 @@ public class GameplayTests : LevelTest
 		act("tap PauseButton", "tap QuitButton", "wait 0.5");
 		Assert.True(canTap("PlayButton"));
 		Assert.Equal(1f, Time.timeScale);
+		noErrors();
 	}
 }

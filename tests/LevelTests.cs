@@ -64,6 +64,7 @@ public class LevelTests : LevelTest
 		Assert.Equal("Level:3", text("HudLevel"));
 		Assert.Equal("6", text("HudEnemies"));
 		Assert.Single(enemies());
+		noErrors();
 	}
 
 	[Fact]
@@ -72,20 +73,25 @@ public class LevelTests : LevelTest
 		playLevel(3);
 		for (int end = 1; end <= 3; end++)
 		{
-			// Nobody shoots the last shark's kill shot.
+			// The air strike takes the green and gray sharks; nobody shoots the last one's kill shot.
+			Assert.True(waitFor(() => enemies().Length == 2 && find<GraySharkScript>() != null, 10));
+			act("tap AirStrikeButton");
 			Assert.True(waitFor(() => canTap("RetryButton"), 40));
-			Assert.False(canTap("NextLevelButton"));
-			Assert.True(shown("FailText"));
 			Assert.Equal("0", text("RewardGems"));
 			Assert.Equal(Constants.killBonus.ToString(), text("RewardCash"));
+			// The guns go on behind the fail screen and take the last shark: the level stays lost.
+			act("wait 5");
+			Assert.True(shown("FailText"));
+			Assert.False(canTap("NextLevelButton"));
 			Assert.Equal(3, PreferenceManager.getLevelNumber());
 			Assert.Equal(1f - 0.2f * end, barScale("EnergyBar"), 3);
 			Assert.Equal(end == 3, canTap("RateButton"));
 			if (end < 3)
-				act("tap RetryButton", "wait 3");
+				act("tap RetryButton", "wait 0.5");
 		}
 		act("tap LaterButton", "tap HomeButton", "wait 0.5");
 		Assert.True(canTap("PlayButton"));
+		noErrors();
 	}
 
 	[Fact]
@@ -107,6 +113,7 @@ public class LevelTests : LevelTest
 		Assert.Equal("8", text("RewardGems"));
 		act("wait 5");
 		Assert.Equal(6, PreferenceManager.getLevelNumber());
+		noErrors();
 	}
 
 	[Fact]
@@ -139,5 +146,37 @@ public class LevelTests : LevelTest
 		Assert.True(waitFor(() => !soldier.gameObject.activeSelf, 4));
 		Assert.Equal(left, health());
 		Assert.True(canTap("NextLevelButton"));
+		noErrors();
+	}
+
+	[Fact]
+	public void commandoAndCopterFireUntilAnAirStrikeKillsThemForTheirBonus()
+	{
+		// Level 15 brings a soldier, a commando (left) and a copter (right) in its first round.
+		playLevel(15);
+		EnemyCommandoScript commando = null;
+		EnemyCopterScript copter = null;
+		Assert.True(waitFor(() => (copter = find<EnemyCopterScript>()) != null, 25));
+		commando = find<EnemyCommandoScript>();
+		Assert.True(waitFor(() => commando.animator.GetInteger("State") == 2, 10));
+		Assert.True(waitFor(() => Vector3.Distance(copter.transform.position, find<PlayerScript>().transform.position) < 30f, 10));
+		EnemyScript[] ground = { commando, copter };
+		int[] gained = new int[2];
+		int bonus = Constants.killBonus;
+		act("tap AirStrikeButton");
+		for (int i = 0; i < 40; i++)
+		{
+			act("wait 0.05");
+			for (int e = 0; e < 2; e++)
+				if (gained[e] == 0 && !ground[e].collider.enabled)
+					gained[e] = Constants.killBonus - bonus;
+			bonus = Constants.killBonus;
+		}
+		Assert.InRange(gained[0], 8, 12);
+		Assert.InRange(gained[1], 17, 20);
+		Assert.Equal(3, commando.animator.GetInteger("State"));
+		Assert.True(copter.transform.position.y < 5f);
+		Assert.True(waitFor(() => !commando.gameObject.activeSelf && !copter.gameObject.activeSelf, 4));
+		noErrors();
 	}
 }
