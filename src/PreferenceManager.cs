@@ -112,7 +112,8 @@ public class PreferenceManager {
 	public static int getrocketPrice() { return PlayerPrefs.GetInt("RocketPrice", 0); }
 	public static void setRocketPrice(int price) { setInt("RocketPrice", price); }
 
-	public static int getMinesLevel() { return PlayerPrefs.GetInt("MinesLevel", STATCONSTANTS.LV_POWER_PRIMARY); }
+	// The laser missile is the HUD's mine: its power cost follows the laser level.
+	public static int getMinesLevel() { return getLaserLevel(); }
 
 	// Guns, by 1-based id
 	public static int getSelectedGun() { return PlayerPrefs.GetInt("SelectedGun", 1); }
