@@ -84,7 +84,6 @@ public class tk2dUIItem : MonoBehaviour
 public class tk2dSprite : MonoBehaviour
 {
 	public int spriteId;
-	public Color color = Color.white;
 
 	public void SetSprite(int newSpriteId)
 	{

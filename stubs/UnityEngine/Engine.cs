@@ -340,7 +340,6 @@ namespace UnityEngine {
 		static GameObject copyTree(GameObject src, Transform parent, Dictionary<Object, Object> map) {
 			GameObject go = new GameObject(src.name);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.activeFlag = src.activeFlag;
 			map[src] = go;
 			Transform t = go.transform;

@@ -11,7 +11,6 @@ namespace UnityEngine {
 
 	public enum HideFlags { None = 0, HideAndDontSave = 61 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class AddComponentMenu : Attribute {
@@ -81,7 +80,6 @@ namespace UnityEngine {
 		internal bool dontDestroy;
 		internal bool isPrefab;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -137,30 +135,7 @@ namespace UnityEngine {
 			foreach (Component c in components) if (c is T) list.Add((T)(object)c);
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>() {
-			foreach (GameObject g in transform.subtree()) {
-				if (!g.activeInHierarchy && g != this) continue;
-				T c = g.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
-			List<T> list = new List<T>();
-			foreach (GameObject g in transform.subtree())
-				if (includeInactive || g.activeInHierarchy) list.AddRange(g.GetComponents<T>());
-			return list.ToArray();
-		}
-
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -209,20 +184,15 @@ namespace UnityEngine {
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		// Called on a fresh copy made by Instantiate, so state objects are not shared with the prefab.
 		internal virtual void afterClone() { }
@@ -241,10 +211,9 @@ namespace UnityEngine {
 				else if (!value && enabledCalled) { enabledCalled = false; Engine.send(this, "OnDisable", null, false); }
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
@@ -284,7 +253,6 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 position {
 			get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
@@ -296,10 +264,7 @@ namespace UnityEngine {
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) {
 			Vector3 r = localRotation * Vector3.Scale(localScale, p) + localPosition;
@@ -311,7 +276,6 @@ namespace UnityEngine {
 			return new Vector3(div(p.x, localScale.x), div(p.y, localScale.y), div(p.z, localScale.z));
 		}
 		static float div(float a, float b) { return b == 0 ? 0 : a / b; }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
@@ -320,18 +284,6 @@ namespace UnityEngine {
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(Vector3 eulers, Space relativeTo) {
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) {
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
@@ -359,8 +311,6 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Behaviour {
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return startCoroutine(routine, null); }
@@ -401,6 +351,5 @@ namespace UnityEngine {
 		}
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.methodName == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.owner == this && i.methodName == methodName); }
 	}
 }

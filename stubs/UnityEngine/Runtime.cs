@@ -43,12 +43,10 @@ namespace UnityEngine {
 		public static Vector3 mousePosition { get; private set; }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return buttons[button]; }
 		public static bool GetMouseButtonDown(int button) { return buttonsDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return buttonsUp[button]; }
-		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 		public static float GetAxisRaw(string axisName) {
 			float v;
 			return axes.TryGetValue(axisName, out v) ? v : 0f;
@@ -162,9 +160,6 @@ namespace UnityEngine {
 			return v == null ? defaultValue : v.Replace("\\n", "\n");
 		}
 		public static void SetString(string key, string value) { set(key, "s", (value ?? "").Replace("\n", "\\n")); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { dirty |= values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); dirty = true; }
 		public static void Save() {
 			dirty = false;
 			if (file == null) return;
@@ -333,16 +328,12 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
-		public Vector3 velocity;
-		public bool isKinematic;
-		public bool useGravity = true;
 		public bool freezeRotation;
 	}
 
 	public class Camera : Behaviour {
 		public float fieldOfView = 60f;
 		public int cullingMask = -1;
-		public float depth;
 
 		public static Camera main {
 			get {
@@ -375,7 +366,6 @@ namespace UnityEngine {
 
 	public class Material : Object {
 		public Texture mainTexture;
-		public Color color = Color.white;
 		internal Material copy() { return (Material)MemberwiseClone(); }
 	}
 
@@ -389,16 +379,9 @@ namespace UnityEngine {
 
 	public class TextMesh : Component {
 		public string text = "";
-		public Color color = Color.white;
 	}
 
-	public class AudioClip : Object { }
-
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
-		public float volume = 1f;
-		public bool loop;
-		public bool mute;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -408,7 +391,6 @@ namespace UnityEngine {
 
 	public class AnimationClip : Object {
 		public WrapMode wrapMode;
-		public float length = 1f;
 	}
 
 	public class AnimationState {
