@@ -95,7 +95,8 @@ public class LevelSelection : MonoBehaviour {
 	public void onLevelButton()
 	{
 		topBar.btnBack.gameObject.SetActive(true);
-		Constants.StoreFromMenu = Constants.LevelSwitchFromMenu;
+		// The back key closes the map's store as it does the menu's; only the HUD's store reopens the level.
+		Constants.StoreFromMenu = true;
 		store.gameObject.SetActive(true);
 	}
 

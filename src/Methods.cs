@@ -52,6 +52,10 @@ public class Methods {
 
 	public static void UpdateText(TextMesh txt, string value)
 	{
+		// A label set directly stops a count still running on it.
+		int count;
+		textCounts.TryGetValue(txt, out count);
+		textCounts[txt] = count + 1;
 		txt.text = value;
 	}
 
