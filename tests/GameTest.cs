@@ -54,6 +54,18 @@ public abstract class GameTest
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
+	// The text of the active label with that name, or null when none shows.
+	protected static string text(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		return go == null ? null : go.GetComponent<TextMesh>().text;
+	}
+
+	protected static bool shown(string name)
+	{
+		return GameObject.Find(name) != null;
+	}
+
 	protected static bool canTap(string button)
 	{
 		return Player.button(button) != null;

@@ -23,17 +23,6 @@ public abstract class LevelTest : GameTest
 		return done();
 	}
 
-	protected static string text(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		return go == null ? null : go.GetComponent<TextMesh>().text;
-	}
-
-	protected static bool shown(string name)
-	{
-		return GameObject.Find(name) != null;
-	}
-
 	protected static float barScale(string name)
 	{
 		return GameObject.Find(name).transform.localScale.x;

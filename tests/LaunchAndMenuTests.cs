@@ -5,16 +5,6 @@ using Xunit;
 // The menus around the level, as the player finds them: helpers for the labels and panels shown.
 public abstract class MenuTest : GameTest
 {
-	protected static string text(string name)
-	{
-		return GameObject.Find(name).GetComponent<TextMesh>().text;
-	}
-
-	protected static bool shown(string name)
-	{
-		return GameObject.Find(name) != null;
-	}
-
 	protected static int count(string line)
 	{
 		return Debug.History.Count(l => l.Contains(line));

@@ -34,7 +34,7 @@ public class LTDescr
 	public object onUpdateParam;
 
 	internal TweenAction type;
-	internal bool hasTarget, hasInitialized;
+	internal bool hasInitialized;
 	internal Action onComplete;
 	internal Action<float, object> onUpdateFloatObject;
 	Func<float, float> ease = TweenEasing.get("linear");
@@ -134,7 +134,7 @@ public class LTDescr
 	void init()
 	{
 		hasInitialized = true;
-		Transform t = hasTarget ? gameObject.transform : null;
+		Transform t = gameObject.transform;
 		switch (type)
 		{
 			case TweenAction.MOVE: from = t.position; break;
@@ -154,7 +154,7 @@ public class LTDescr
 		float e = ease(ratio);
 		float val = from.x + (to.x - from.x) * e;
 		Vector3 v = new Vector3(val, from.y + (to.y - from.y) * e, from.z + (to.z - from.z) * e);
-		Transform t = hasTarget ? gameObject.transform : null;
+		Transform t = gameObject.transform;
 		switch (type)
 		{
 			case TweenAction.MOVE: t.position = v; break;
@@ -209,7 +209,7 @@ public static class LeanTween
 	/// <summary>Stops the object's tweens where they are; their onComplete is not called.</summary>
 	public static void cancel(GameObject gameObject)
 	{
-		tweens.RemoveAll(d => d.hasTarget && (object)d.gameObject == (object)gameObject);
+		tweens.RemoveAll(d => (object)d.gameObject == (object)gameObject);
 	}
 
 	/// <summary>The angle equal to to (mod 360) that lies nearest from, so a rotation takes the short way.</summary>
@@ -229,7 +229,6 @@ public static class LeanTween
 	{
 		LTDescr d = new LTDescr();
 		d.gameObject = gameObject;
-		d.hasTarget = (object)gameObject != null;
 		d.type = type;
 		d.to = to;
 		d.time = time;
@@ -246,7 +245,7 @@ public static class LeanTween
 		{
 			if (!tweens.Contains(d))
 				continue;
-			if (d.hasTarget && d.gameObject == null)
+			if (d.gameObject == null)
 			{
 				tweens.Remove(d);
 				continue;

@@ -114,18 +114,20 @@ namespace UnityEngine {
 		public static void Step() {
 			Time.advance(FrameTime);
 			Physics.stepTriggers();
-			foreach (Behaviour b in behaviours())
+			// Scripts created during this frame get Start only on the next one, so one list serves the frame.
+			List<Behaviour> all = behaviours();
+			foreach (Behaviour b in all)
 				if (!b.started && b.awoken && b.enabled && b.gameObject.activeInHierarchy) {
 					b.started = true;
 					send(b, "Start", null, false);
 				}
-			callAll("Update");
+			callAll(all, "Update");
 			resumeCoroutines(false);
 			runInvokes();
 			if (OnFrame != null) OnFrame();
-			callAll("LateUpdate");
+			callAll(all, "LateUpdate");
 			GUI.drawn.Clear();
-			callAll("OnGUI");
+			callAll(all, "OnGUI");
 			resumeCoroutines(true);
 			endOfFrame();
 			Input.endFrame();
@@ -146,8 +148,8 @@ namespace UnityEngine {
 			return list;
 		}
 
-		static void callAll(string message) {
-			foreach (Behaviour b in behaviours())
+		static void callAll(List<Behaviour> all, string message) {
+			foreach (Behaviour b in all)
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) send(b, message, null, false);
 		}
 

@@ -210,8 +210,6 @@ namespace UnityEngine {
 
 	public struct Bounds {
 		public Vector3 min, max;
-		public Vector3 center { get { return (min + max) * 0.5f; } }
-		public Vector3 size { get { return max - min; } }
 		public bool Intersects(Bounds b) {
 			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
 		}
