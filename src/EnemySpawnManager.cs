@@ -89,22 +89,12 @@ public class EnemySpawnManager : MonoBehaviour
 	{
 		// Pools are created before the first startSpawning, which LevelSwitchHandler calls from
 		// MouseLook's Start.
-		if (blackSharkPrefab != null)
-			blackSharkPrefab.CreatePool();
-		if (greenSharkPrefab != null)
-			greenSharkPrefab.CreatePool();
-		if (graySharkPrefab != null)
-			graySharkPrefab.CreatePool();
-		if (orangeSharkPrefab != null)
-			orangeSharkPrefab.CreatePool();
-		if (bossPrefab != null)
-			bossPrefab.CreatePool();
-		if (soldierPrefab != null)
-			soldierPrefab.CreatePool();
-		if (commandoPrefab != null)
-			commandoPrefab.CreatePool();
-		if (copterPrefab != null)
-			copterPrefab.CreatePool();
+		Component[] prefabs = { blackSharkPrefab, greenSharkPrefab, graySharkPrefab, orangeSharkPrefab, bossPrefab, soldierPrefab, commandoPrefab, copterPrefab };
+		foreach (Component prefab in prefabs)
+		{
+			if (prefab != null)
+				prefab.CreatePool();
+		}
 	}
 
 	void OnEnable()
