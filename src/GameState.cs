@@ -164,7 +164,8 @@ public class GameState : MonoBehaviour
 				{
 				if(Constants.StoreFromMenu)
 				{
-					Constants.Current_Scene = Constants.Android_Scene.MENU;
+					// The level map's store returns to the map, the menu's own store to the menu.
+					Constants.Current_Scene = GameObject.FindObjectOfType(typeof(LevelSelection)) != null ? Constants.Android_Scene.LEVELSELECT : Constants.Android_Scene.MENU;
 					Constants.getStore().gameObject.SetActive(false);
 				}
 				else

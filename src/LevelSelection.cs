@@ -97,6 +97,8 @@ public class LevelSelection : MonoBehaviour {
 		topBar.btnBack.gameObject.SetActive(true);
 		// The back key closes the map's store as it does the menu's; only the HUD's store reopens the level.
 		Constants.StoreFromMenu = true;
+		// The fail screen pauses time; the store's Play waits for a tween on game time.
+		Methods.resumeGame();
 		store.gameObject.SetActive(true);
 	}
 

@@ -147,11 +147,11 @@ public class NewStoreScript : MonoBehaviour
 		
 		tweenPlay();
 		
-		// Both branches leave Current_Scene at LOADING once startLevelCode runs. The menu branch
-		// waits for the energy tween to finish before loading the scene.
+		// Both branches leave Current_Scene at LOADING. The menu branch waits for the energy tween to
+		// finish before loading the scene.
 		if(Constants.StoreFromMenu)
 		{
-			Constants.Current_Scene = Constants.Android_Scene.GAMEPLAY;
+			Constants.Current_Scene = Constants.Android_Scene.LOADING;
 		}
 		else
 		{

@@ -109,6 +109,11 @@ public class LaunchAndMenuTests : MenuTest
 		Assert.True(canTap("Level1"));
 		act("tap TopBarBack");
 		Assert.False(canTap("Level1") || canTap("TopBarBack"));
+		// The back key takes the same steps: the store, then the map, and the menu stays.
+		act("tap PlayButton", "wait 1", "tap Level1", "key Escape");
+		Assert.True(canTap("Level1"));
+		act("key Escape", "wait 1");
+		Assert.False(canTap("Level1") || logged("show AdMob interstitial"));
 		noErrors();
 	}
 

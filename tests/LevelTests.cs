@@ -86,8 +86,11 @@ public class LevelTests : LevelTest
 			Assert.Equal(3, PreferenceManager.getLevelNumber());
 			Assert.Equal(1f - 0.2f * end, barScale("EnergyBar"), 3);
 			Assert.Equal(end == 3, canTap("RateButton"));
-			if (end < 3)
+			// Retry, or Play in the store of the fail screen's level map, plays the level again.
+			if (end == 1)
 				act("tap RetryButton", "wait 0.5");
+			if (end == 2)
+				act("tap LevelMapButton", "tap Level3", "tap StorePlayButton", "wait 3");
 		}
 		act("tap LaterButton", "tap HomeButton", "wait 0.5");
 		Assert.True(canTap("PlayButton"));

@@ -182,7 +182,8 @@ public class StoreTests : MenuTest
 		act("tap StorePlayButton", "wait 0.25");
 		Assert.Equal(left, EnergyHandler.Instance.getEnergyInPercent());
 		Assert.True(bar.transform.localScale.y > 2.5f);
-		act("tap GunsButton");
+		// Neither a store button nor the back key stops the level from loading.
+		act("tap GunsButton", "key Escape");
 		Assert.False(canTap("UpgradeGunButton"));
 		act("wait 0.45");
 		Assert.Equal(left, bar.transform.localScale.x, 2);
