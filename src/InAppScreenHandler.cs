@@ -60,7 +60,7 @@ public class InAppScreenHandler : MonoBehaviour {
 		reloadCash();
 	}
 	
-	void reloadCash(){
+	public void reloadCash(){
 		// Both labels must be assigned; if either is missing, neither is refreshed.
 		if(coinCurrency != null && cashCurrency != null){
 			coinCurrency.text = string.Empty + PreferenceManager.getPlayerCoins();

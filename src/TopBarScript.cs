@@ -144,5 +144,7 @@ public class TopBarScript : MonoBehaviour {
 		Constants.beforePlusScene = Constants.Current_Scene;
 		isShopOpen = true;
 		inAppScreen.gameObject.SetActive(true);
+		// The shop reads the balances in Start only; they may have changed since.
+		inAppScreen.reloadCash();
 	}
 }

@@ -7,6 +7,7 @@ public class ShopTests : MenuTest
 	[Fact]
 	public void shopShowsBalancesAndOffersStayUnpaid()
 	{
+		PreferenceManager.setStoreTutorialShowin();
 		act("wait 1");
 		Assert.True(logged("billingSupportedEvent") && logged("queryInventorySucceededEvent. total purchases: 0"));
 		act("tap CashPlusButton");
@@ -29,6 +30,9 @@ public class ShopTests : MenuTest
 		act("tap ShopCloseButton");
 		Assert.False(canTap("ShopCloseButton"));
 		Assert.True(canTap("PlayButton"));
+		// Opened again after a volt upgrade of 7 gems, the shop shows the balances of now.
+		act("tap StoreButton", "tap ShipButton", "tap VoltTab", "tap UpgradeHealthButton", "tap GemsPlusButton");
+		Assert.Equal("3", text("ShopGems"));
 		noErrors();
 	}
 
