@@ -43,9 +43,7 @@ public class CrocodileAnimator : MonoBehaviour {
 		// null and the next line throws.
 		_AnimationClip = _Animation.GetClip(AnimationState_AnimationClip_Mapping[state]);
 		_AnimationClip.wrapMode = (looping)?(WrapMode.Loop):(WrapMode.Once);
-		// Play() with no name plays the component's default clip, not necessarily the clip just
-		// configured.
-		_Animation.Play();
+		_Animation.Play(AnimationState_AnimationClip_Mapping[state]);
 	}
 	
 	public void StopAnimation () 
