@@ -9,6 +9,8 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		PlayerPrefs.UseFile(Path.Combine(Directory.GetCurrentDirectory(), "PlayerPrefs.prefs"));
+		// The host plays an Android phone.
+		Application.platform = RuntimePlatform.Android;
 		Player.start();
 		string line;
 		while (!Application.isQuitting && (line = Console.ReadLine()) != null)
