@@ -12,6 +12,7 @@ public static class Player
 	{
 		Scenes.register();
 		Engine.LoadScene("Splash");
+		Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
 		Engine.Step();
 	}
 
@@ -68,6 +69,7 @@ public static class Player
 				d.SimulateDrag(delta);
 			Input.SetAxis("Mouse X", delta.x);
 			Input.SetAxis("Mouse Y", delta.y);
+			Input.SetMousePosition(Input.mousePosition + new Vector3(delta.x, delta.y, 0f));
 			Engine.Step();
 			Input.SetAxis("Mouse X", 0);
 			Input.SetAxis("Mouse Y", 0);
@@ -122,5 +124,14 @@ public static class Player
 			Console.WriteLine("player health: " + p.getHealth());
 		foreach (GameObject e in GameObject.FindGameObjectsWithTag("enemy"))
 			Console.WriteLine("enemy: " + e.name + " at " + e.transform.position);
+		foreach (HudScript h in components<HudScript>())
+			Console.WriteLine("hud bars: health " + fill(h.HealthBar) + ", power " + fill(h.PowerBar));
+		if (GUI.drawn.Count > 0)
+			Console.WriteLine("drawn bars: " + string.Join(", ", GUI.drawn.Select(d => d.image.name + " " + d.position.width.ToString("0.##", CultureInfo.InvariantCulture))));
+	}
+
+	static string fill(GameObject bar)
+	{
+		return bar.transform.localScale.x.ToString("0.##", CultureInfo.InvariantCulture);
 	}
 }

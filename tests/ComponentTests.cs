@@ -45,6 +45,7 @@ public class ComponentTests : LevelTest
 		croc.PlayAnimation(CrocodileAnimator.AnimationState.DIE, false);
 		Assert.Equal(CrocodileAnimator.AnimationState.DIE, croc.CurrentAnimationState);
 		Assert.Equal(WrapMode.Once, croc.GetComponent<Animation>().GetClip("Die").wrapMode);
+		Assert.Equal("Die", croc.GetComponent<Animation>().clip.name);
 		noErrors();
 	}
 
@@ -52,11 +53,11 @@ public class ComponentTests : LevelTest
 	public void turretTurnsToThePointerAndFiresWhileItsMarkerKeepsStill()
 	{
 		playLevel(2);
-		// The turret aims at the pointer on the floor at its own height, below the camera.
-		Input.SetMousePosition(new Vector3(0f, 0f, 0f));
-		act("wait 1");
+		// The turret aims at the pointer on the floor at its own height, below the camera; a drag moves the
+		// pointer from the middle of the screen.
+		act("drag 100 -6", "wait 1");
 		Transform turret = GameObject.Find("Turret").transform;
-		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+		Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2f + 100f, Screen.height / 2f - 6f, 0f));
 		float distance;
 		Assert.True(new Plane(Vector3.up, turret.position).Raycast(ray, out distance));
 		Assert.True(Vector3.Angle(turret.forward, ray.GetPoint(distance) - turret.position) < 0.5f);
