@@ -1,85 +1,76 @@
 // Stand-in for the LeanTween plug-in: LeanTween, LTDescr and LeanTweenType with the calls the
 // scripts make. The tweens are real: they step on Engine.OnFrame (after the scripts' Update) by
 // Time.deltaTime, or by Time.unscaledDeltaTime with setUseEstimatedTime(true), and do ease, delay,
-// repeat, clamp and ping-pong loops, onComplete (after the tween is removed) and cancel. A tween
-// whose object was destroyed stops without onComplete. Engine.OnReset drops all tweens.
+// repeat, ping-pong loops, onComplete (after the tween is removed) and cancel. A tween whose object
+// was destroyed stops without onComplete. Engine.OnReset drops all tweens.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+// The eases the scripts name; a tween without one is linear.
 public enum LeanTweenType
 {
-	notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-	easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-	easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-	easeInCirc, easeOutCirc, easeInOutCirc, easeInBounce, easeOutBounce, easeInOutBounce,
-	easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic,
-	easeSpring, easeShake, punch, once, clamp, pingPong, animationCurve
+	easeInSine, easeInOutCirc, easeOutBack
 }
 
 public class LTDescr
 {
-	internal enum TweenAction { MOVE, MOVE_X, MOVE_Y, MOVE_Z, MOVE_LOCAL, MOVE_LOCAL_Y, SCALE, ROTATE_X, ROTATE_Y, VALUE }
+	internal enum Kind { Move, MoveX, MoveY, MoveZ, MoveLocal, MoveLocalY, Scale, RotateX, RotateY, Value }
 
-	public GameObject gameObject;
-	public float time;
-	public float delay;
-	public float passed;
-	public float direction = 1f;
-	public int loopCount;
-	public LeanTweenType loopType = LeanTweenType.once;
-	public LeanTweenType tweenType = LeanTweenType.linear;
-	public bool useEstimatedTime;
-	public Vector3 from, to;
-	public object onUpdateParam;
+	internal GameObject gameObject;
+	internal Kind kind;
+	internal float seconds;
+	// One-axis tweens keep their value in x.
+	internal Vector3 start, end;
+	internal Action<float, object> onValue;
+	internal bool unscaled;
 
-	internal TweenAction type;
-	internal bool hasInitialized;
-	internal Action onComplete;
-	internal Action<float, object> onUpdateFloatObject;
-	Func<float, float> ease = TweenEasing.get("linear");
+	float wait;
+	float run;
+	bool begun;
+	bool back;
+	bool pingPong;
+	int plays = 1;
+	object valueParam;
+	Action onComplete;
+	Func<float, float> ease = t => t;
 
 	public LTDescr setEase(LeanTweenType easeType)
 	{
-		tweenType = easeType;
 		ease = TweenEasing.get(easeType.ToString());
 		return this;
 	}
 
 	public LTDescr setDelay(float delay)
 	{
-		this.delay = delay;
+		wait = delay;
 		return this;
 	}
 
 	public LTDescr setUseEstimatedTime(bool useEstimatedTime)
 	{
-		this.useEstimatedTime = useEstimatedTime;
+		unscaled = useEstimatedTime;
 		return this;
 	}
 
 	/// <summary>repeat is how many times the tween plays in all; a negative count plays forever.</summary>
 	public LTDescr setRepeat(int repeat)
 	{
-		loopCount = repeat;
-		if (loopType == LeanTweenType.once && (repeat > 1 || repeat < 0))
-			loopType = LeanTweenType.clamp;
+		plays = repeat;
 		return this;
 	}
 
+	// Each play starts again from the start, as every tween here does; the count is setRepeat's.
 	public LTDescr setLoopClamp()
 	{
-		loopType = LeanTweenType.clamp;
-		if (loopCount == 0)
-			loopCount = -1;
 		return this;
 	}
 
 	// Plays forever, each way in turn.
 	public LTDescr setLoopPingPong()
 	{
-		loopType = LeanTweenType.pingPong;
-		loopCount = -1;
+		pingPong = true;
+		plays = -1;
 		return this;
 	}
 
@@ -91,84 +82,86 @@ public class LTDescr
 
 	public LTDescr setOnUpdateParam(object onUpdateParam)
 	{
-		this.onUpdateParam = onUpdateParam;
+		valueParam = onUpdateParam;
 		return this;
 	}
 
 	/// <summary>Moves the tween on by dt; true when it has ended.</summary>
 	internal bool step(float dt)
 	{
-		if (delay > 0f)
+		if (wait > 0f)
 		{
-			delay -= dt;
+			wait -= dt;
 			return false;
 		}
-		if (!hasInitialized)
-			init();
-		passed += dt * direction;
-		bool ended = false;
-		if (direction > 0f && passed >= time)
-		{
-			passed = time;
-			ended = true;
-		}
-		else if (direction < 0f && passed <= 0f)
-		{
-			passed = 0f;
-			ended = true;
-		}
-		apply(time <= 0f ? 1f : passed / time);
-		if (!ended)
+		if (!begun)
+			begin();
+		run = Mathf.Min(run + dt, seconds);
+		float part = seconds > 0f ? run / seconds : 1f;
+		show(ease(back ? 1f - part : part));
+		if (run < seconds)
 			return false;
-		if (loopType == LeanTweenType.once || loopCount == 1)
+		if (plays > 0)
+			plays--;
+		if (plays == 0)
 			return true;
-		if (loopCount > 1)
-			loopCount--;
-		if (loopType == LeanTweenType.pingPong)
-			direction = -direction;
-		else
-			passed = 0f;
+		run = 0f;
+		back = pingPong && !back;
 		return false;
 	}
 
-	void init()
+	// The tween starts from where the object is when its delay is over.
+	void begin()
 	{
-		hasInitialized = true;
+		begun = true;
 		Transform t = gameObject.transform;
-		switch (type)
+		switch (kind)
 		{
-			case TweenAction.MOVE: from = t.position; break;
-			case TweenAction.MOVE_X: from.x = t.position.x; break;
-			case TweenAction.MOVE_Y: from.x = t.position.y; break;
-			case TweenAction.MOVE_Z: from.x = t.position.z; break;
-			case TweenAction.MOVE_LOCAL: from = t.localPosition; break;
-			case TweenAction.MOVE_LOCAL_Y: from.x = t.localPosition.y; break;
-			case TweenAction.SCALE: from = t.localScale; break;
-			case TweenAction.ROTATE_X: from.x = t.eulerAngles.x; to.x = LeanTween.closestRot(from.x, to.x); break;
-			case TweenAction.ROTATE_Y: from.x = t.eulerAngles.y; to.x = LeanTween.closestRot(from.x, to.x); break;
+			case Kind.Move: start = t.position; break;
+			case Kind.MoveX: start.x = t.position.x; break;
+			case Kind.MoveY: start.x = t.position.y; break;
+			case Kind.MoveZ: start.x = t.position.z; break;
+			case Kind.MoveLocal: start = t.localPosition; break;
+			case Kind.MoveLocalY: start.x = t.localPosition.y; break;
+			case Kind.Scale: start = t.localScale; break;
+			case Kind.RotateX: start.x = t.eulerAngles.x; end.x = shortWay(start.x, end.x); break;
+			case Kind.RotateY: start.x = t.eulerAngles.y; end.x = shortWay(start.x, end.x); break;
 		}
 	}
 
-	void apply(float ratio)
+	// A target angle within one turn is reached by the shorter way round (the sharks' turns); a
+	// target of a whole turn or more is a spin and is kept as given (the copter's fall).
+	static float shortWay(float from, float to)
 	{
-		float e = ease(ratio);
-		float val = from.x + (to.x - from.x) * e;
-		Vector3 v = new Vector3(val, from.y + (to.y - from.y) * e, from.z + (to.z - from.z) * e);
+		if (Mathf.Abs(to) >= 360f)
+			return to;
+		float turn = (to - from) % 360f;
+		if (turn > 180f)
+			turn -= 360f;
+		else if (turn < -180f)
+			turn += 360f;
+		return from + turn;
+	}
+
+	// e is how far along the tween is, after the ease (0 at the start, 1 at the end).
+	void show(float e)
+	{
+		Vector3 v = start + (end - start) * e;
 		Transform t = gameObject.transform;
-		switch (type)
+		Vector3 p = t.position, l = t.localPosition, r = t.eulerAngles;
+		switch (kind)
 		{
-			case TweenAction.MOVE: t.position = v; break;
-			case TweenAction.MOVE_X: t.position = new Vector3(val, t.position.y, t.position.z); break;
-			case TweenAction.MOVE_Y: t.position = new Vector3(t.position.x, val, t.position.z); break;
-			case TweenAction.MOVE_Z: t.position = new Vector3(t.position.x, t.position.y, val); break;
-			case TweenAction.MOVE_LOCAL: t.localPosition = v; break;
-			case TweenAction.MOVE_LOCAL_Y: t.localPosition = new Vector3(t.localPosition.x, val, t.localPosition.z); break;
-			case TweenAction.SCALE: t.localScale = v; break;
-			case TweenAction.ROTATE_X: t.eulerAngles = new Vector3(val, t.eulerAngles.y, t.eulerAngles.z); break;
-			case TweenAction.ROTATE_Y: t.eulerAngles = new Vector3(t.eulerAngles.x, val, t.eulerAngles.z); break;
+			case Kind.Move: t.position = v; break;
+			case Kind.MoveX: t.position = new Vector3(v.x, p.y, p.z); break;
+			case Kind.MoveY: t.position = new Vector3(p.x, v.x, p.z); break;
+			case Kind.MoveZ: t.position = new Vector3(p.x, p.y, v.x); break;
+			case Kind.MoveLocal: t.localPosition = v; break;
+			case Kind.MoveLocalY: t.localPosition = new Vector3(l.x, v.x, l.z); break;
+			case Kind.Scale: t.localScale = v; break;
+			case Kind.RotateX: t.eulerAngles = new Vector3(v.x, r.y, r.z); break;
+			case Kind.RotateY: t.eulerAngles = new Vector3(r.x, v.x, r.z); break;
+			case Kind.Value: onValue(v.x, valueParam); break;
 		}
-		if (onUpdateFloatObject != null)
-			onUpdateFloatObject(val, onUpdateParam);
 	}
 
 	internal void complete()
@@ -188,21 +181,21 @@ public static class LeanTween
 		Engine.OnReset += reset;
 	}
 
-	public static LTDescr move(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE, to, time); }
-	public static LTDescr moveX(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_X, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr moveY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_Y, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr moveZ(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_Z, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_LOCAL, to, time); }
-	public static LTDescr moveLocalY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.MOVE_LOCAL_Y, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr scale(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.TweenAction.SCALE, to, time); }
-	public static LTDescr rotateX(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.ROTATE_X, new Vector3(to, 0f, 0f), time); }
-	public static LTDescr rotateY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.TweenAction.ROTATE_Y, new Vector3(to, 0f, 0f), time); }
+	public static LTDescr move(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.Kind.Move, to, time); }
+	public static LTDescr moveX(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.Kind.MoveX, new Vector3(to, 0f, 0f), time); }
+	public static LTDescr moveY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.Kind.MoveY, new Vector3(to, 0f, 0f), time); }
+	public static LTDescr moveZ(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.Kind.MoveZ, new Vector3(to, 0f, 0f), time); }
+	public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.Kind.MoveLocal, to, time); }
+	public static LTDescr moveLocalY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.Kind.MoveLocalY, new Vector3(to, 0f, 0f), time); }
+	public static LTDescr scale(GameObject gameObject, Vector3 to, float time) { return add(gameObject, LTDescr.Kind.Scale, to, time); }
+	public static LTDescr rotateX(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.Kind.RotateX, new Vector3(to, 0f, 0f), time); }
+	public static LTDescr rotateY(GameObject gameObject, float to, float time) { return add(gameObject, LTDescr.Kind.RotateY, new Vector3(to, 0f, 0f), time); }
 
 	public static LTDescr value(GameObject gameObject, Action<float, object> callOnUpdate, float from, float to, float time)
 	{
-		LTDescr d = add(gameObject, LTDescr.TweenAction.VALUE, new Vector3(to, 0f, 0f), time);
-		d.from = new Vector3(from, 0f, 0f);
-		d.onUpdateFloatObject = callOnUpdate;
+		LTDescr d = add(gameObject, LTDescr.Kind.Value, new Vector3(to, 0f, 0f), time);
+		d.start = new Vector3(from, 0f, 0f);
+		d.onValue = callOnUpdate;
 		return d;
 	}
 
@@ -212,26 +205,13 @@ public static class LeanTween
 		tweens.RemoveAll(d => (object)d.gameObject == (object)gameObject);
 	}
 
-	/// <summary>The angle equal to to (mod 360) that lies nearest from, so a rotation takes the short way.</summary>
-	internal static float closestRot(float from, float to)
-	{
-		float minusWhole = 0f - (360f - to);
-		float plusWhole = 360f + to;
-		float toDiffAbs = Mathf.Abs(to - from);
-		float minusDiff = Mathf.Abs(minusWhole - from);
-		float plusDiff = Mathf.Abs(plusWhole - from);
-		if (toDiffAbs < minusDiff && toDiffAbs < plusDiff)
-			return to;
-		return minusDiff < plusDiff ? minusWhole : plusWhole;
-	}
-
-	static LTDescr add(GameObject gameObject, LTDescr.TweenAction type, Vector3 to, float time)
+	static LTDescr add(GameObject gameObject, LTDescr.Kind kind, Vector3 to, float time)
 	{
 		LTDescr d = new LTDescr();
 		d.gameObject = gameObject;
-		d.type = type;
-		d.to = to;
-		d.time = time;
+		d.kind = kind;
+		d.end = to;
+		d.seconds = time;
 		tweens.Add(d);
 		return d;
 	}
@@ -253,7 +233,7 @@ public static class LeanTween
 			bool ended;
 			try
 			{
-				ended = d.step(d.useEstimatedTime ? Time.unscaledDeltaTime : Time.deltaTime);
+				ended = d.step(d.unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
 			}
 			catch (Exception e)
 			{
