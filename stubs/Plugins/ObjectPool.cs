@@ -1,8 +1,9 @@
-// Stand-in for the object pool plug-in: the global ObjectPool (CreatePool, Spawn, Recycle) and the
-// ObjectPoolExtensions the scripts call on prefabs and spawned objects. Spawn reuses a recycled
-// (inactive) copy of the prefab or instantiates a new one, places it and switches it on; Recycle
-// switches it off and keeps it for the next Spawn (an object that no pool spawned is destroyed).
-// The pool lives on a scene object, so a new scene starts with empty pools, as in Unity.
+// Stand-in for the object pool plug-in: the global ObjectPool (CreatePool, Spawn) and the
+// ObjectPoolExtensions the scripts call on prefabs and spawned objects. Spawn hands out a copy of the
+// prefab that was given back earlier (the oldest first) or makes a new one, puts it in place and
+// switches it on; Recycle switches the copy off and keeps it for the next Spawn (an object that no
+// pool handed out is destroyed). The pool lives on a scene object, so a new scene starts with empty
+// pools, as in Unity.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,96 +17,63 @@ namespace P31.ObjectPool
 
 public sealed class ObjectPool : MonoBehaviour
 {
-	static ObjectPool _instance;
+	static ObjectPool scenePool;
 
-	Dictionary<GameObject, List<GameObject>> pooledObjects = new Dictionary<GameObject, List<GameObject>>();
-	Dictionary<GameObject, GameObject> spawnedObjects = new Dictionary<GameObject, GameObject>();
+	// The copies given back, switched off, by prefab.
+	Dictionary<GameObject, Queue<GameObject>> idle = new Dictionary<GameObject, Queue<GameObject>>();
+	// The copies out in the scene, with the prefab each was made from.
+	Dictionary<GameObject, GameObject> handedOut = new Dictionary<GameObject, GameObject>();
 
-	public static ObjectPool instance
+	static ObjectPool pool()
 	{
-		get
-		{
-			if (_instance == null)
-				_instance = new GameObject("ObjectPool").AddComponent<ObjectPool>();
-			return _instance;
-		}
+		if (scenePool == null)
+			scenePool = new GameObject("ObjectPool").AddComponent<ObjectPool>();
+		return scenePool;
 	}
 
+	// The copies are made when Spawn first needs them, so initialPoolSize sets no count here.
 	public static void CreatePool<T>(T prefab, int initialPoolSize) where T : Component
 	{
-		CreatePool(prefab.gameObject, initialPoolSize);
-	}
-
-	public static void CreatePool(GameObject prefab, int initialPoolSize)
-	{
-		if (prefab == null || instance.pooledObjects.ContainsKey(prefab))
-			return;
-		List<GameObject> list = new List<GameObject>();
-		instance.pooledObjects.Add(prefab, list);
-		if (initialPoolSize <= 0)
-			return;
-		// The copies are made from the prefab switched off, so they wait inactive (no Awake yet).
-		bool active = prefab.activeSelf;
-		prefab.SetActive(false);
-		while (list.Count < initialPoolSize)
-		{
-			GameObject obj = (GameObject)Object.Instantiate(prefab);
-			obj.transform.parent = instance.transform;
-			list.Add(obj);
-		}
-		prefab.SetActive(active);
+		if (!pool().idle.ContainsKey(prefab.gameObject))
+			pool().idle.Add(prefab.gameObject, new Queue<GameObject>());
 	}
 
 	public static T Spawn<T>(T prefab, Vector3 position) where T : Component
 	{
-		return Spawn(prefab.gameObject, null, position, Quaternion.identity).GetComponent<T>();
+		return spawn(prefab.gameObject, position, Quaternion.identity).GetComponent<T>();
 	}
 
-	public static GameObject Spawn(GameObject prefab, Transform parent, Vector3 position, Quaternion rotation)
+	internal static GameObject spawn(GameObject prefab, Vector3 position, Quaternion rotation)
 	{
-		List<GameObject> list;
-		if (!instance.pooledObjects.TryGetValue(prefab, out list))
-			return place((GameObject)Object.Instantiate(prefab, position, rotation), parent, position, rotation);
-		GameObject obj = null;
-		while (obj == null && list.Count > 0)
+		Queue<GameObject> copies;
+		if (!pool().idle.TryGetValue(prefab, out copies))
+			return (GameObject)Object.Instantiate(prefab, position, rotation);
+		GameObject copy;
+		if (copies.Count > 0)
 		{
-			obj = list[0];
-			list.RemoveAt(0);
-		}
-		if (obj != null)
-		{
-			place(obj, parent, position, rotation);
-			obj.SetActive(true);
+			copy = copies.Dequeue();
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
+			copy.SetActive(true);
 		}
 		else
-			obj = place((GameObject)Object.Instantiate(prefab, position, rotation), parent, position, rotation);
-		instance.spawnedObjects.Add(obj, prefab);
-		return obj;
+			copy = (GameObject)Object.Instantiate(prefab, position, rotation);
+		pool().handedOut.Add(copy, prefab);
+		return copy;
 	}
 
-	static GameObject place(GameObject obj, Transform parent, Vector3 position, Quaternion rotation)
-	{
-		Transform trans = obj.transform;
-		trans.parent = parent;
-		trans.localPosition = position;
-		trans.localRotation = rotation;
-		return obj;
-	}
-
-	public static void Recycle(GameObject obj)
+	internal static void recycle(GameObject copy)
 	{
 		GameObject prefab;
-		if (_instance != null && _instance.spawnedObjects.TryGetValue(obj, out prefab))
+		if (scenePool == null || !scenePool.handedOut.TryGetValue(copy, out prefab))
 		{
-			_instance.spawnedObjects.Remove(obj);
-			_instance.pooledObjects[prefab].Add(obj);
-			obj.transform.parent = _instance.transform;
-			obj.SetActive(false);
+			Object.Destroy(copy);
+			return;
 		}
-		else
-			Object.Destroy(obj);
+		scenePool.handedOut.Remove(copy);
+		scenePool.idle[prefab].Enqueue(copy);
+		copy.SetActive(false);
 	}
-
 }
 
 public static class ObjectPoolExtensions
@@ -117,7 +85,7 @@ public static class ObjectPoolExtensions
 
 	public static T Spawn<T>(this T prefab, Vector3 position, Quaternion rotation) where T : Component
 	{
-		return ObjectPool.Spawn(prefab.gameObject, null, position, rotation).GetComponent<T>();
+		return ObjectPool.spawn(prefab.gameObject, position, rotation).GetComponent<T>();
 	}
 
 	public static T Spawn<T>(this T prefab, Vector3 position) where T : Component
@@ -127,6 +95,6 @@ public static class ObjectPoolExtensions
 
 	public static void Recycle<T>(this T obj) where T : Component
 	{
-		ObjectPool.Recycle(obj.gameObject);
+		ObjectPool.recycle(obj.gameObject);
 	}
 }
