@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's math types: Vector2, Vector3, Quaternion, Mathf, Random, Rect, Ray
 // and Plane, with Unity's conventions (left-handed axes, Euler angles applied Z, then X, then Y,
-// "(1.0, 2.0, 3.0)" strings, == within Unity's epsilon). Only the members the game and the stand-ins use.
+// "(1.0, 2.0, 3.0)" strings). Only the members the game and the stand-ins use.
 using System;
 using System.Globalization;
 
@@ -28,13 +28,11 @@ namespace UnityEngine {
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 
-		public override bool Equals(object o) { return o is Vector2 && x.Equals(((Vector2)o).x) && y.Equals(((Vector2)o).y); }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
+		public override bool Equals(object o) { return o is Vector2 v && x.Equals(v.x) && y.Equals(v.y); }
+		public override int GetHashCode() { return HashCode.Combine(x, y); }
 		public override string ToString() { return "(" + Vector3.fmt(x, "F1") + ", " + Vector3.fmt(y, "F1") + ")"; }
 	}
 
@@ -64,11 +62,10 @@ namespace UnityEngine {
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
+		// Degrees between the two directions (0 when either has no length): the cross product's length
+		// and the dot product are the sine and cosine of the angle, times both lengths.
 		public static float Angle(Vector3 from, Vector3 to) {
-			float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (denominator < 1e-15f)
-				return 0f;
-			return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f)) * Mathf.Rad2Deg;
+			return (float)Math.Atan2(Cross(from, to).magnitude, Dot(from, to)) * Mathf.Rad2Deg;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -77,11 +74,9 @@ namespace UnityEngine {
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
-		public override bool Equals(object o) { return o is Vector3 && x.Equals(((Vector3)o).x) && y.Equals(((Vector3)o).y) && z.Equals(((Vector3)o).z); }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+		public override bool Equals(object o) { return o is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z); }
+		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
 		public override string ToString() { return "(" + fmt(x, "F1") + ", " + fmt(y, "F1") + ", " + fmt(z, "F1") + ")"; }
 
 		// Invariant digits, and no "-0.0" for a value that rounds to zero.
@@ -174,9 +169,11 @@ namespace UnityEngine {
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
+		// Degrees of the turn from a to b: twice the half-angle of the rotation that takes a to b.
 		public static float Angle(Quaternion a, Quaternion b) {
-			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
+			Quaternion d = Inverse(a) * b;
+			double sin = Math.Sqrt((double)d.x * d.x + (double)d.y * d.y + (double)d.z * d.z);
+			return (float)(2.0 * Math.Atan2(sin, Math.Abs(d.w)) * 180.0 / Math.PI);
 		}
 
 		static Quaternion normalize(Quaternion q) {
@@ -210,11 +207,10 @@ namespace UnityEngine {
 			return normalize(new Quaternion((float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb), (float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb)));
 		}
 
+		// Turns from toward to by at most maxDegreesDelta.
 		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
 			float angle = Angle(from, to);
-			if (angle == 0f)
-				return to;
-			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
+			return angle <= maxDegreesDelta ? to : SlerpUnclamped(from, to, maxDegreesDelta / angle);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) {
@@ -222,20 +218,15 @@ namespace UnityEngine {
 				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
 
+		// Turns p by the (unit) rotation: q p q^-1 written with cross products of q's axis part.
 		public static Vector3 operator *(Quaternion q, Vector3 p) {
-			float x2 = q.x * 2f, y2 = q.y * 2f, z2 = q.z * 2f;
-			float xx = q.x * x2, yy = q.y * y2, zz = q.z * z2, xy = q.x * y2, xz = q.x * z2, yz = q.y * z2;
-			float wx = q.w * x2, wy = q.w * y2, wz = q.w * z2;
-			return new Vector3((1f - (yy + zz)) * p.x + (xy - wz) * p.y + (xz + wy) * p.z,
-				(xy + wz) * p.x + (1f - (xx + zz)) * p.y + (yz - wx) * p.z,
-				(xz - wy) * p.x + (yz + wx) * p.y + (1f - (xx + yy)) * p.z);
+			Vector3 axis = new Vector3(q.x, q.y, q.z);
+			Vector3 twice = Vector3.Cross(axis, p) * 2f;
+			return p + twice * q.w + Vector3.Cross(axis, twice);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-		public override bool Equals(object o) { return o is Quaternion && x.Equals(((Quaternion)o).x) && y.Equals(((Quaternion)o).y) && z.Equals(((Quaternion)o).z) && w.Equals(((Quaternion)o).w); }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
+		public override bool Equals(object o) { return o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
+		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
 		public override string ToString() { return "(" + Vector3.fmt(x, "F1") + ", " + Vector3.fmt(y, "F1") + ", " + Vector3.fmt(z, "F1") + ", " + Vector3.fmt(w, "F1") + ")"; }
 	}
 
@@ -286,24 +277,18 @@ namespace UnityEngine {
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
 		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
-		public override string ToString() { return "Origin: " + origin + ", Dir: " + direction; }
 	}
 
 	public struct Plane {
-		public Vector3 normal;
-		public float distance;
+		Vector3 normal, point;
 
-		public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
+		public Plane(Vector3 normal, Vector3 point) { this.normal = normal.normalized; this.point = point; }
 
-		// As in Unity: enter is set even when the hit lies behind the ray, which then returns false.
+		// enter: how far along the ray it meets the plane. False when the ray runs along the plane or
+		// meets it behind its origin.
 		public bool Raycast(Ray ray, out float enter) {
-			float vdot = Vector3.Dot(ray.direction, normal);
-			float ndot = -Vector3.Dot(ray.origin, normal) - distance;
-			if (Math.Abs(vdot) < 1e-6f) {
-				enter = 0f;
-				return false;
-			}
-			enter = ndot / vdot;
+			float closing = Vector3.Dot(ray.direction, normal);
+			enter = Math.Abs(closing) < 1e-5f ? 0f : Vector3.Dot(point - ray.origin, normal) / closing;
 			return enter > 0f;
 		}
 	}
