@@ -6,33 +6,15 @@ using UnityEngine;
 
 public class FingerGestures
 {
-	[Flags]
+	// MouseLook only declares a field of this type.
 	public enum SwipeDirection
 	{
-		None = 0,
-		Right = 1 << 0,
-		Left = 1 << 1,
-		Up = 1 << 2,
-		Down = 1 << 3,
-		UpperLeftDiagonal = 1 << 4,
-		UpperRightDiagonal = 1 << 5,
-		LowerRightDiagonal = 1 << 6,
-		LowerLeftDiagonal = 1 << 7,
-		Horizontal = Left | Right,
-		Vertical = Up | Down,
-		Cross = Horizontal | Vertical,
-		All = Cross | UpperLeftDiagonal | UpperRightDiagonal | LowerRightDiagonal | LowerLeftDiagonal
 	}
 }
 
-public enum GestureRecognitionState { Ready, Started, InProgress, Failed, Ended }
-
 public class DragGesture
 {
-	public GestureRecognitionState State;
-	public Vector2 Position;
 	public Vector2 DeltaMove;
-	public Vector2 TotalMove;
 }
 
 public class DragRecognizer : MonoBehaviour
@@ -49,9 +31,7 @@ public class DragRecognizer : MonoBehaviour
 		if (!enabled || !gameObject.activeInHierarchy || OnGesture == null)
 			return;
 		DragGesture gesture = new DragGesture();
-		gesture.State = GestureRecognitionState.InProgress;
 		gesture.DeltaMove = deltaMove;
-		gesture.TotalMove = deltaMove;
 		try
 		{
 			OnGesture(gesture);

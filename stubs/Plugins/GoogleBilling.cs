@@ -129,19 +129,14 @@ public static class GoogleIABManager
 
 public class GooglePurchase
 {
-	public string packageName;
 	public string orderId;
 	public string productId;
-	public string developerPayload;
 	public string type = "inapp";
-	public long purchaseTime;
-	public string purchaseToken;
 
 	public GooglePurchase(string productId)
 	{
 		this.productId = productId;
 		orderId = "test-order." + productId;
-		purchaseToken = "test-token." + productId;
 	}
 
 	public override string ToString()

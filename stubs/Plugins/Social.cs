@@ -99,21 +99,14 @@ namespace UnityEngine
 
 		public static void ShowLeaderboardUI()
 		{
-			showLeaderboard(null);
-		}
-
-		/// <summary>The leaderboards screen, or one board's when boardId is given (Google Play Games).</summary>
-		internal static void showLeaderboard(string boardId)
-		{
 			if (!user.authenticated)
 			{
 				Debug.Log("Social: not signed in, no leaderboard screen");
 				return;
 			}
-			Debug.Log("Social: leaderboard screen" + (boardId == null ? "" : " " + boardId));
+			Debug.Log("Social: leaderboard screen");
 			foreach (KeyValuePair<string, long> s in ReportedScores)
-				if (boardId == null || s.Key == boardId)
-					Debug.Log("Social:   " + s.Key + " " + s.Value);
+				Debug.Log("Social:   " + s.Key + " " + s.Value);
 		}
 
 		class LocalUser : ILocalUser

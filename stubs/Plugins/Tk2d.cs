@@ -16,13 +16,6 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnUp;
 	public event Action OnClick;
 
-	bool isPressed;
-
-	public bool IsPressed
-	{
-		get { return isPressed; }
-	}
-
 	/// <summary>
 	/// A touch reaches the button only while its object is active and its collider (if it has
 	/// one) is enabled: scripts block taps by switching the collider off.
@@ -43,7 +36,6 @@ public class tk2dUIItem : MonoBehaviour
 	{
 		if (!IsTouchable)
 			return;
-		isPressed = true;
 		raise(OnDown, SendMessageOnDownMethodName);
 	}
 
@@ -52,7 +44,6 @@ public class tk2dUIItem : MonoBehaviour
 	{
 		if (!IsTouchable)
 			return;
-		isPressed = false;
 		raise(OnUp, SendMessageOnUpMethodName);
 	}
 
@@ -83,11 +74,9 @@ public class tk2dUIItem : MonoBehaviour
 
 public class tk2dSprite : MonoBehaviour
 {
-	public int spriteId;
-
+	// Nothing is drawn, so the sprite shown is not kept.
 	public void SetSprite(int newSpriteId)
 	{
-		spriteId = newSpriteId;
 	}
 }
 
@@ -95,32 +84,7 @@ public class tk2dCamera : MonoBehaviour
 {
 }
 
+// The win screen only holds one in a field.
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	string playing;
-
-	public bool Playing
-	{
-		get { return playing != null; }
-	}
-
-	public void Play()
-	{
-		playing = "default";
-	}
-
-	public void Play(string name)
-	{
-		playing = name;
-	}
-
-	public bool IsPlaying(string name)
-	{
-		return playing == name;
-	}
-
-	public void Stop()
-	{
-		playing = null;
-	}
 }

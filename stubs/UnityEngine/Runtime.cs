@@ -31,9 +31,9 @@ namespace UnityEngine {
 		}
 	}
 
+	// The keys the scripts read and the host's key action presses.
 	public enum KeyCode {
-		None, Backspace, Tab, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Menu
+		Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow
 	}
 
 	public static class Input {
@@ -88,7 +88,6 @@ namespace UnityEngine {
 			Console.WriteLine(line);
 		}
 		public static void Log(object message) { write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { write("Warning: " + message); }
 		public static void LogError(object message) { write("Error: " + message); }
 		public static void LogException(Exception e) {
 			string at = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
@@ -154,12 +153,6 @@ namespace UnityEngine {
 			return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
 		}
 		public static void SetFloat(string key, float value) { set(key, "f", value.ToString("R", CultureInfo.InvariantCulture)); }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) {
-			string v = get(key, "s");
-			return v == null ? defaultValue : v.Replace("\\n", "\n");
-		}
-		public static void SetString(string key, string value) { set(key, "s", (value ?? "").Replace("\n", "\\n")); }
 		public static void Save() {
 			dirty = false;
 			if (file == null) return;
