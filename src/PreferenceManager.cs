@@ -56,73 +56,223 @@ public class PreferenceManager {
 		set { setInt("CurrentWeaponTryout", value); }
 	}
 
-	public static bool getStoreTutorialShown() { return getBool("StoreTutorialShown", false); }
-	public static void setStoreTutorialShowin() { setBool("StoreTutorialShown", true); }
+	public static bool getStoreTutorialShown()
+	{
+		return getBool("StoreTutorialShown", false);
+	}
 
-	public static bool getGameTutorialShowin() { return getBool("GameTutorialShown", false); }
-	public static void setGameTutorialShown() { setBool("GameTutorialShown", true); }
+	public static void setStoreTutorialShowin()
+	{
+		setBool("StoreTutorialShown", true);
+	}
+
+	public static bool getGameTutorialShowin()
+	{
+		return getBool("GameTutorialShown", false);
+	}
+
+	public static void setGameTutorialShown()
+	{
+		setBool("GameTutorialShown", true);
+	}
 
 	// Level and XP
-	public static int getLevelNumber() { return PlayerPrefs.GetInt("LevelNumber", 1); }
-	public static void setLevelNumber(int level) { setInt("LevelNumber", level); }
+	public static int getLevelNumber()
+	{
+		return PlayerPrefs.GetInt("LevelNumber", 1);
+	}
 
-	public static int getPlayerXP() { return PlayerPrefs.GetInt("PlayerXP", 0); }
-	public static void updatePlayerXP(int xp) { addInt("PlayerXP", 0, xp); }
+	public static void setLevelNumber(int level)
+	{
+		setInt("LevelNumber", level);
+	}
+
+	public static int getPlayerXP()
+	{
+		return PlayerPrefs.GetInt("PlayerXP", 0);
+	}
+
+	public static void updatePlayerXP(int xp)
+	{
+		addInt("PlayerXP", 0, xp);
+	}
 
 	// Starts at 0, where STATCONSTANTS' XP range is 0 to 100.
-	public static int getXpLevel() { return PlayerPrefs.GetInt("XpLevel", 0); }
-	public static void incrementXpLevel() { addInt("XpLevel", 0, 1); }
+	public static int getXpLevel()
+	{
+		return PlayerPrefs.GetInt("XpLevel", 0);
+	}
+
+	public static void incrementXpLevel()
+	{
+		addInt("XpLevel", 0, 1);
+	}
 
 	// Money: cash and coins (gems)
-	public static int getPlayerCash() { return PlayerPrefs.GetInt("PlayerCash", START_CASH); }
-	public static void incrementPlayerCash(int amount) { addInt("PlayerCash", START_CASH, amount); }
-	public static void decrementPlayerCash(int amount) { addInt("PlayerCash", START_CASH, -amount); }
+	public static int getPlayerCash()
+	{
+		return PlayerPrefs.GetInt("PlayerCash", START_CASH);
+	}
 
-	public static int getPlayerCoins() { return PlayerPrefs.GetInt("PlayerCoins", START_GEMS); }
-	public static void incrementPlayerCoins(int amount) { addInt("PlayerCoins", START_GEMS, amount); }
-	public static void decrementPlayerCoins(int amount) { addInt("PlayerCoins", START_GEMS, -amount); }
+	public static void incrementPlayerCash(int amount)
+	{
+		addInt("PlayerCash", START_CASH, amount);
+	}
+
+	public static void decrementPlayerCash(int amount)
+	{
+		addInt("PlayerCash", START_CASH, -amount);
+	}
+
+	public static int getPlayerCoins()
+	{
+		return PlayerPrefs.GetInt("PlayerCoins", START_GEMS);
+	}
+
+	public static void incrementPlayerCoins(int amount)
+	{
+		addInt("PlayerCoins", START_GEMS, amount);
+	}
+
+	public static void decrementPlayerCoins(int amount)
+	{
+		addInt("PlayerCoins", START_GEMS, -amount);
+	}
 
 	// Ship
-	public static int getPlayeHealth() { return PlayerPrefs.GetInt("PlayerHealth", (int)STATCONSTANTS.MAX_HEALTH); }
-	public static void UpdatePlayerHealth(int amount) { addInt("PlayerHealth", (int)STATCONSTANTS.MAX_HEALTH, amount); }
+	public static int getPlayeHealth()
+	{
+		return PlayerPrefs.GetInt("PlayerHealth", (int)STATCONSTANTS.MAX_HEALTH);
+	}
 
-	public static int getPlayePower() { return PlayerPrefs.GetInt("PlayerPower", (int)STATCONSTANTS.MAX_POWER); }
-	public static void UpdatePlayerPower(int amount) { addInt("PlayerPower", (int)STATCONSTANTS.MAX_POWER, amount); }
+	public static void UpdatePlayerHealth(int amount)
+	{
+		addInt("PlayerHealth", (int)STATCONSTANTS.MAX_HEALTH, amount);
+	}
 
-	public static int getHealhPrice() { return PlayerPrefs.GetInt("HealthPrice", 0); }
-	public static void setHealthPrice(int price) { setInt("HealthPrice", price); }
+	public static int getPlayePower()
+	{
+		return PlayerPrefs.GetInt("PlayerPower", (int)STATCONSTANTS.MAX_POWER);
+	}
 
-	public static int getVoltPrice() { return PlayerPrefs.GetInt("VoltPrice", 0); }
-	public static void setVoltPrice(int price) { setInt("VoltPrice", price); }
+	public static void UpdatePlayerPower(int amount)
+	{
+		addInt("PlayerPower", (int)STATCONSTANTS.MAX_POWER, amount);
+	}
+
+	public static int getHealhPrice()
+	{
+		return PlayerPrefs.GetInt("HealthPrice", 0);
+	}
+
+	public static void setHealthPrice(int price)
+	{
+		setInt("HealthPrice", price);
+	}
+
+	public static int getVoltPrice()
+	{
+		return PlayerPrefs.GetInt("VoltPrice", 0);
+	}
+
+	public static void setVoltPrice(int price)
+	{
+		setInt("VoltPrice", price);
+	}
 
 	// Powers: levels start at 1 (STATCONSTANTS.LV_POWER_PRIMARY)
-	public static int getInvisiabilityLevel() { return PlayerPrefs.GetInt("ShieldLevel", STATCONSTANTS.LV_POWER_PRIMARY); }
-	public static void upgradeInvisiabilityLevel(int amount) { addInt("ShieldLevel", STATCONSTANTS.LV_POWER_PRIMARY, amount); }
-	public static int getShieldPrice() { return PlayerPrefs.GetInt("ShieldPrice", 0); }
-	public static void setShieldPrice(int price) { setInt("ShieldPrice", price); }
+	public static int getInvisiabilityLevel()
+	{
+		return PlayerPrefs.GetInt("ShieldLevel", STATCONSTANTS.LV_POWER_PRIMARY);
+	}
 
-	public static int getAirStrikeLevel() { return PlayerPrefs.GetInt("AirStrikeLevel", STATCONSTANTS.LV_POWER_PRIMARY); }
-	public static void upgradeAirStrikeLevel(int amount) { addInt("AirStrikeLevel", STATCONSTANTS.LV_POWER_PRIMARY, amount); }
-	public static int getAirStrikePrice() { return PlayerPrefs.GetInt("AirStrikePrice", 0); }
-	public static void setAirStrikePrice(int price) { setInt("AirStrikePrice", price); }
+	public static void upgradeInvisiabilityLevel(int amount)
+	{
+		addInt("ShieldLevel", STATCONSTANTS.LV_POWER_PRIMARY, amount);
+	}
 
-	public static int getLaserLevel() { return PlayerPrefs.GetInt("LaserLevel", STATCONSTANTS.LV_POWER_PRIMARY); }
-	public static void upgradeLaserLevel(int amount) { addInt("LaserLevel", STATCONSTANTS.LV_POWER_PRIMARY, amount); }
+	public static int getShieldPrice()
+	{
+		return PlayerPrefs.GetInt("ShieldPrice", 0);
+	}
+
+	public static void setShieldPrice(int price)
+	{
+		setInt("ShieldPrice", price);
+	}
+
+	public static int getAirStrikeLevel()
+	{
+		return PlayerPrefs.GetInt("AirStrikeLevel", STATCONSTANTS.LV_POWER_PRIMARY);
+	}
+
+	public static void upgradeAirStrikeLevel(int amount)
+	{
+		addInt("AirStrikeLevel", STATCONSTANTS.LV_POWER_PRIMARY, amount);
+	}
+
+	public static int getAirStrikePrice()
+	{
+		return PlayerPrefs.GetInt("AirStrikePrice", 0);
+	}
+
+	public static void setAirStrikePrice(int price)
+	{
+		setInt("AirStrikePrice", price);
+	}
+
+	public static int getLaserLevel()
+	{
+		return PlayerPrefs.GetInt("LaserLevel", STATCONSTANTS.LV_POWER_PRIMARY);
+	}
+
+	public static void upgradeLaserLevel(int amount)
+	{
+		addInt("LaserLevel", STATCONSTANTS.LV_POWER_PRIMARY, amount);
+	}
+
 	// The laser's price is kept under the rocket key.
-	public static int getrocketPrice() { return PlayerPrefs.GetInt("RocketPrice", 0); }
-	public static void setRocketPrice(int price) { setInt("RocketPrice", price); }
+	public static int getrocketPrice()
+	{
+		return PlayerPrefs.GetInt("RocketPrice", 0);
+	}
+
+	public static void setRocketPrice(int price)
+	{
+		setInt("RocketPrice", price);
+	}
 
 	// The laser missile is the HUD's mine: its power cost follows the laser level.
-	public static int getMinesLevel() { return getLaserLevel(); }
+	public static int getMinesLevel()
+	{
+		return getLaserLevel();
+	}
 
 	// Guns, by 1-based id
-	public static int getSelectedGun() { return PlayerPrefs.GetInt("SelectedGun", 1); }
-	public static void setSelectedGun(int id) { setInt("SelectedGun", id); }
+	public static int getSelectedGun()
+	{
+		return PlayerPrefs.GetInt("SelectedGun", 1);
+	}
 
-	public static bool getIsGunUnLocked(int id) { return getBool("GunUnlocked" + id, id == 1); }
-	public static void setIsGunUnLocked(int id, bool unlocked) { setBool("GunUnlocked" + id, unlocked); }
+	public static void setSelectedGun(int id)
+	{
+		setInt("SelectedGun", id);
+	}
 
-	public static float getGunDamage(int id) { return PlayerPrefs.GetFloat("GunDamage" + id, STATCONSTANTS.GunMinDamage[id-1]); }
+	public static bool getIsGunUnLocked(int id)
+	{
+		return getBool("GunUnlocked" + id, id == 1);
+	}
+
+	public static void setIsGunUnLocked(int id, bool unlocked)
+	{
+		setBool("GunUnlocked" + id, unlocked);
+	}
+
+	public static float getGunDamage(int id)
+	{
+		return PlayerPrefs.GetFloat("GunDamage" + id, STATCONSTANTS.GunMinDamage[id-1]);
+	}
 
 	/// <summary>
 	/// Adds to the gun's damage, rounded to hundredths so ten steps land exactly on the maximum,
@@ -134,15 +284,40 @@ public class PreferenceManager {
 		PlayerPrefs.SetFloat("GunDamage" + id, Mathf.Min(damage, STATCONSTANTS.GunMaxDamage[id-1]));
 	}
 
-	public static int getGunPrice(int id) { return PlayerPrefs.GetInt("GunDamagePrice" + id, 0); }
-	public static void setGunDamagePrice(int id, int price) { setInt("GunDamagePrice" + id, price); }
+	public static int getGunPrice(int id)
+	{
+		return PlayerPrefs.GetInt("GunDamagePrice" + id, 0);
+	}
 
-	public static int getGunCapacity(int id) { return PlayerPrefs.GetInt("GunCapacity" + id, STATCONSTANTS.GunMinCapacity[id-1]); }
+	public static void setGunDamagePrice(int id, int price)
+	{
+		setInt("GunDamagePrice" + id, price);
+	}
 
-	public static int getAirGunRate1() { return getAirGunRate(1); }
-	public static int getAirGunRate2() { return getAirGunRate(2); }
-	public static int getAirGunRate3() { return getAirGunRate(3); }
-	public static int getAirGunRate4() { return getAirGunRate(4); }
+	public static int getGunCapacity(int id)
+	{
+		return PlayerPrefs.GetInt("GunCapacity" + id, STATCONSTANTS.GunMinCapacity[id-1]);
+	}
+
+	public static int getAirGunRate1()
+	{
+		return getAirGunRate(1);
+	}
+
+	public static int getAirGunRate2()
+	{
+		return getAirGunRate(2);
+	}
+
+	public static int getAirGunRate3()
+	{
+		return getAirGunRate(3);
+	}
+
+	public static int getAirGunRate4()
+	{
+		return getAirGunRate(4);
+	}
 
 	private static int getAirGunRate(int id)
 	{
@@ -150,16 +325,50 @@ public class PreferenceManager {
 	}
 
 	// Reload times start at the slowest; guns 5 to 8 share the fifth value.
-	public static float getAirGunReloadTime1() { return getAirGunReloadTime(1); }
-	public static float getAirGunReloadTime2() { return getAirGunReloadTime(2); }
-	public static float getAirGunReloadTime3() { return getAirGunReloadTime(3); }
-	public static float getAirGunReloadTime4() { return getAirGunReloadTime(4); }
-	public static float getAirGunReloadTime5() { return getAirGunReloadTime(5); }
+	public static float getAirGunReloadTime1()
+	{
+		return getAirGunReloadTime(1);
+	}
 
-	public static void upgradeAirGunReloadTime1() { upgradeAirGunReloadTime(1); }
-	public static void upgradeAirGunReloadTime2() { upgradeAirGunReloadTime(2); }
-	public static void upgradeAirGunReloadTime3() { upgradeAirGunReloadTime(3); }
-	public static void upgradeAirGunReloadTime4() { upgradeAirGunReloadTime(4); }
+	public static float getAirGunReloadTime2()
+	{
+		return getAirGunReloadTime(2);
+	}
+
+	public static float getAirGunReloadTime3()
+	{
+		return getAirGunReloadTime(3);
+	}
+
+	public static float getAirGunReloadTime4()
+	{
+		return getAirGunReloadTime(4);
+	}
+
+	public static float getAirGunReloadTime5()
+	{
+		return getAirGunReloadTime(5);
+	}
+
+	public static void upgradeAirGunReloadTime1()
+	{
+		upgradeAirGunReloadTime(1);
+	}
+
+	public static void upgradeAirGunReloadTime2()
+	{
+		upgradeAirGunReloadTime(2);
+	}
+
+	public static void upgradeAirGunReloadTime3()
+	{
+		upgradeAirGunReloadTime(3);
+	}
+
+	public static void upgradeAirGunReloadTime4()
+	{
+		upgradeAirGunReloadTime(4);
+	}
 
 	// The reload tables hold four guns; a higher id uses the last one.
 	private static int reloadIndex(int id)
@@ -185,14 +394,38 @@ public class PreferenceManager {
 	}
 
 	// Records
-	public static int getKillShots() { return PlayerPrefs.GetInt("KillShots", 0); }
-	public static void upgradeKillShots(int amount) { addInt("KillShots", 0, amount); }
+	public static int getKillShots()
+	{
+		return PlayerPrefs.GetInt("KillShots", 0);
+	}
 
-	public static int getHeadShots() { return PlayerPrefs.GetInt("HeadShots", 0); }
+	public static void upgradeKillShots(int amount)
+	{
+		addInt("KillShots", 0, amount);
+	}
 
-	public static int GetBossKills() { return PlayerPrefs.GetInt("BossKills", 0); }
-	public static void IncBossKills() { addInt("BossKills", 0, 1); }
+	public static int getHeadShots()
+	{
+		return PlayerPrefs.GetInt("HeadShots", 0);
+	}
 
-	public static int getUntouchable() { return PlayerPrefs.GetInt("Untouchable", 0); }
-	public static void upgradeUntouchable(int amount) { addInt("Untouchable", 0, amount); }
+	public static int GetBossKills()
+	{
+		return PlayerPrefs.GetInt("BossKills", 0);
+	}
+
+	public static void IncBossKills()
+	{
+		addInt("BossKills", 0, 1);
+	}
+
+	public static int getUntouchable()
+	{
+		return PlayerPrefs.GetInt("Untouchable", 0);
+	}
+
+	public static void upgradeUntouchable(int amount)
+	{
+		addInt("Untouchable", 0, amount);
+	}
 }
