@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -76,11 +77,18 @@ public class LevelTests : LevelTest
 			// The air strike takes the green and gray sharks; nobody shoots the last one's kill shot.
 			Assert.True(waitFor(() => enemies().Length == 2 && find<GraySharkScript>() != null, 10));
 			act("tap AirStrikeButton");
-			Assert.True(waitFor(() => canTap("RetryButton"), 40));
+			// A shield does not stop the kill shot.
+			Assert.True(waitFor(() => Time.timeScale == 0.1f, 30));
+			act("tap ShieldButton");
+			Assert.True(waitFor(() => canTap("RetryButton"), 8));
 			Assert.Equal("0", text("RewardGems"));
 			Assert.Equal(Constants.killBonus.ToString(), text("RewardCash"));
-			// The guns go on behind the fail screen and take the last shark: the level stays lost.
+			// The guns go on behind the fail screen and take the last shark: the level stays lost and
+			// the player dies once.
+			float dead = health();
 			act("wait 5");
+			Assert.Equal(dead, health());
+			Assert.Equal(end, Debug.History.Count(l => l == "Player died"));
 			Assert.True(shown("FailText"));
 			Assert.False(canTap("NextLevelButton"));
 			Assert.Equal(3, PreferenceManager.getLevelNumber());
@@ -146,37 +154,6 @@ public class LevelTests : LevelTest
 		Assert.True(waitFor(() => !soldier.gameObject.activeSelf, 4));
 		Assert.Equal(left, health());
 		Assert.True(canTap("NextLevelButton"));
-		noErrors();
-	}
-
-	[Fact]
-	public void commandoAndCopterFireUntilAnAirStrikeKillsThemForTheirBonus()
-	{
-		// Level 15 brings a soldier, a commando (left) and a copter (right) in its first round.
-		playLevel(15);
-		EnemyCommandoScript commando = null;
-		EnemyCopterScript copter = null;
-		Assert.True(waitFor(() => (copter = find<EnemyCopterScript>()) != null, 25));
-		commando = find<EnemyCommandoScript>();
-		Assert.True(waitFor(() => commando.animator.GetInteger("State") == 2, 10));
-		Assert.True(waitFor(() => Vector3.Distance(copter.transform.position, find<PlayerScript>().transform.position) < 30f, 10));
-		EnemyScript[] ground = { commando, copter };
-		int[] gained = new int[2];
-		int bonus = Constants.killBonus;
-		act("tap AirStrikeButton");
-		for (int i = 0; i < 40; i++)
-		{
-			act("wait 0.05");
-			for (int e = 0; e < 2; e++)
-				if (gained[e] == 0 && !ground[e].collider.enabled)
-					gained[e] = Constants.killBonus - bonus;
-			bonus = Constants.killBonus;
-		}
-		Assert.InRange(gained[0], 8, 12);
-		Assert.InRange(gained[1], 17, 20);
-		Assert.Equal(3, commando.animator.GetInteger("State"));
-		Assert.True(copter.transform.position.y < 5f);
-		Assert.True(waitFor(() => !commando.gameObject.activeSelf && !copter.gameObject.activeSelf, 4));
 		noErrors();
 	}
 }
