@@ -149,15 +149,12 @@ public class GoogleSkuInfo
 {
 	public string title;
 	public string price;
-	public string type = "inapp";
-	public string description;
 	public string productId;
 
 	public GoogleSkuInfo(string productId)
 	{
 		this.productId = productId;
 		title = productId;
-		description = productId;
 		price = "";
 	}
 

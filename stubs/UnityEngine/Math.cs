@@ -54,7 +54,6 @@ namespace UnityEngine {
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized { get { return Normalize(this); } }
-		public void Normalize() { this = Normalize(this); }
 
 		public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
@@ -178,7 +177,7 @@ namespace UnityEngine {
 
 		static Quaternion normalize(Quaternion q) {
 			float m = (float)Math.Sqrt(Dot(q, q));
-			return m < Mathf.Epsilon ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+			return m == 0f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
 		}
 
 		// Normalised linear blend along the shorter way.
@@ -234,7 +233,6 @@ namespace UnityEngine {
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
