@@ -129,19 +129,14 @@ public static class GoogleIABManager
 
 public class GooglePurchase
 {
-	public string packageName;
 	public string orderId;
 	public string productId;
-	public string developerPayload;
 	public string type = "inapp";
-	public long purchaseTime;
-	public string purchaseToken;
 
 	public GooglePurchase(string productId)
 	{
 		this.productId = productId;
 		orderId = "test-order." + productId;
-		purchaseToken = "test-token." + productId;
 	}
 
 	public override string ToString()
@@ -154,15 +149,12 @@ public class GoogleSkuInfo
 {
 	public string title;
 	public string price;
-	public string type = "inapp";
-	public string description;
 	public string productId;
 
 	public GoogleSkuInfo(string productId)
 	{
 		this.productId = productId;
 		title = productId;
-		description = productId;
 		price = "";
 	}
 
