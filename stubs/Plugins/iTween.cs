@@ -1,5 +1,5 @@
 // Stand-in for the iTween plug-in: the two calls the scripts make, LookTo (turns the object to face a
-// point, easeOutExpo) and ShakeRotation (shakes its rotation by up to amount degrees, dying away). The
+// point, fast at first and slowing down) and ShakeRotation (shakes its rotation by up to amount degrees, dying away). The
 // tweens are real: they step on Engine.OnFrame by Time.deltaTime while their object is active. A new
 // tween of a kind replaces the object's running one of that kind; a tween whose object was destroyed
 // stops. Engine.OnReset drops all tweens.
@@ -26,7 +26,7 @@ public class iTween
 	{
 		Vector3 from = target.transform.eulerAngles;
 		Vector3 to = Quaternion.LookRotation(looktarget - target.transform.position).eulerAngles;
-		launch(target, false, time, from, new Vector3(clerp(from.x, to.x), clerp(from.y, to.y), clerp(from.z, to.z)));
+		launch(target, false, time, from, new Vector3(nearestWay(from.x, to.x), nearestWay(from.y, to.y), nearestWay(from.z, to.z)));
 	}
 
 	public static void ShakeRotation(GameObject target, Vector3 amount, float time)
@@ -41,7 +41,7 @@ public class iTween
 	}
 
 	// The nearest way round from start to end.
-	static float clerp(float start, float end)
+	static float nearestWay(float start, float end)
 	{
 		if (end - start < -180f)
 			return end + 360f;
@@ -63,7 +63,8 @@ public class iTween
 		}
 		else
 		{
-			float e = p >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * p);
+			// Exponential slowing that reaches the end exactly at p = 1.
+			float e = (1f - (float)Math.Exp(-7f * p)) / (1f - (float)Math.Exp(-7f));
 			v = from + (to - from) * e;
 		}
 		gameObject.transform.eulerAngles = v;
