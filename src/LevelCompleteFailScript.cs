@@ -119,9 +119,9 @@ public class LevelCompleteFailScript : MonoBehaviour
 
 		bar.updateBars();
 		bar.btnBack.gameObject.SetActive(false);
-		// The level number is already advanced when the level completes, so minus one shows the
-		// level just played.
-		txtLevel.text = (PreferenceManager.getLevelNumber() -1).ToString();
+		// The level number is already advanced on a win, so a win shows one less: the level just
+		// played.
+		txtLevel.text = (PreferenceManager.getLevelNumber() - (Constants.isGameOver ? 0 : 1)).ToString();
 		txtScore.text = getScore().ToString();
 		txtHeadshots.text = Constants.HeadShots.ToString();
 		// Counters are cleared only after display, so the next level starts from zero.
@@ -298,7 +298,7 @@ public class LevelCompleteFailScript : MonoBehaviour
 		// On failure the coins are zeroed, so only cash is credited.
 		if(Constants.isGameOver)
 		{
-			GA.API.Design.NewEvent("Level" + (PreferenceManager.getLevelNumber() - 1) +":Failure");
+			GA.API.Design.NewEvent("Level" + PreferenceManager.getLevelNumber() +":Failure");
 			coins = 0;
 			WinText.gameObject.SetActive(false);
 			btnRetry.SetActive(true);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 /// <summary>
 /// The player's ship (tag Player): health, the shield power, the hit flash and the start of each
@@ -8,7 +9,8 @@ using System;
 public class PlayerScript : MonoBehaviour
 {
 	/// <summary>
-	/// Raised once a level, on the hit that takes health to 0.
+	/// Raised once a level, on the frame after the hit that takes health to 0: the kill shot's
+	/// callers restore time after that hit, and the game over pauses the game.
 	/// </summary>
 	public static event Action OnGameOver;
 
@@ -75,10 +77,16 @@ public class PlayerScript : MonoBehaviour
 		{
 			isGameOver = true;
 			Debug.Log("Player died");
-			if (OnGameOver != null)
-			{
-				OnGameOver();
-			}
+			StartCoroutine("raiseGameOver");
+		}
+	}
+
+	IEnumerator raiseGameOver()
+	{
+		yield return null;
+		if (OnGameOver != null)
+		{
+			OnGameOver();
 		}
 	}
 

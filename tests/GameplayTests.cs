@@ -158,7 +158,7 @@ public class GameplayTests : LevelTest
 		act("tap ShieldButton");
 		Assert.True(waitFor(() => canTap("RetryButton"), 8));
 		float dead = health();
-		// The other sharks go on biting behind the fail screen.
+		// No shark bites behind the fail screen.
 		act("wait 10");
 		Assert.Equal(dead, health());
 		Assert.Single(Debug.History, l => l == "Player died");

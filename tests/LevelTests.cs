@@ -37,6 +37,23 @@ public class LevelTests : LevelTest
 	}
 
 	[Fact]
+	public void missedTutorialKillShotFailsTheLevelAndRetryReplaysTheTutorial()
+	{
+		PreferenceManager.setStoreTutorialShowin();
+		act("wait 0.5", "tap PlayButton", "tap Level1", "tap StorePlayButton", "wait 2", "tap GameWelcomeButton", "wait 3.5",
+			"tap MoveContinueButton", "wait 9", "tap RogerThatButton", "drag -6 0", "wait 13", "tap MissileButton", "wait 6",
+			"tap KillShotContinueButton", "wait 30");
+		// The game stays paused under the fail screen: the guns don't take the shark and end the tutorial.
+		Assert.True(canTap("RetryButton"));
+		Assert.False(PreferenceManager.getGameTutorialShowin());
+		Assert.Equal("1", text("StatLevel"));
+		Assert.True(logged("Level1:Failure"));
+		act("tap RetryButton", "wait 3");
+		Assert.True(canTap("GameWelcomeButton"));
+		noErrors();
+	}
+
+	[Fact]
 	public void winScreenPaysRewardsAndNextPlaysTheNextLevel()
 	{
 		PreferenceManager.updatePlayerXP(80);
@@ -79,7 +96,7 @@ public class LevelTests : LevelTest
 			Assert.True(waitFor(() => canTap("RetryButton"), 40));
 			Assert.Equal("0", text("RewardGems"));
 			Assert.Equal(Constants.killBonus.ToString(), text("RewardCash"));
-			// The guns go on behind the fail screen and take the last shark: the level stays lost.
+			// The game stays paused behind the fail screen: the level stays lost.
 			act("wait 5");
 			Assert.True(shown("FailText"));
 			Assert.False(canTap("NextLevelButton"));
