@@ -7,6 +7,7 @@ public class BossSharkScript : BaseSharkScript
 
     public override void playDeathAnimation()
     {
+        aiScript.movementScript.stopMovement();
         base.playDeathAnimation();
         // A random 17–20 score bonus, plus a persistent boss-kill count that the achievements
         // below read.

@@ -720,8 +720,9 @@ public class SharkMovementScript : MonoBehaviour
         StopAllCoroutines();
 
         // CancelInvoke with no argument stops every pending Invoke on this component, including
-        // rise and the boss timers.
+        // rise and the boss timers. The tweens stop too: the dive's end would start underShip.
         CancelInvoke();
+        LeanTween.cancel(gameObject);
 
  
     }

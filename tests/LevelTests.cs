@@ -134,6 +134,21 @@ public class LevelTests : LevelTest
 	}
 
 	[Fact]
+	public void bossKilledOnItsWayUnderTheShipBitesNoMore()
+	{
+		playLevel(5);
+		Assert.True(waitFor(() => enemies().Length == 2, 10));
+		act("tap AirStrikeButton", "wait 3", "drag 30 0");
+		Assert.True(waitFor(() => logged("Go under ship"), 25));
+		act("tap AirStrikeButton", "tap MissileButton");
+		Assert.True(waitFor(() => text("HudEnemies") == "0", 2));
+		float left = health();
+		act("wait 8");
+		Assert.Equal(left, health());
+		noErrors();
+	}
+
+	[Fact]
 	public void soldierWalksUpAndShootsUntilAnAirStrikeKillsIt()
 	{
 		playLevel(4);
