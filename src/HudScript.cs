@@ -328,6 +328,7 @@ public class HudScript : MonoBehaviour {
 
 	public void onPauseYes(){
 		Methods.resumeGame();
+		Constants.reset();
 		Application.LoadLevel("Menus");
 	}
 	public void onPauseNo(){

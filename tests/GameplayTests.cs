@@ -222,9 +222,16 @@ public class GameplayTests : LevelTest
 		act("tap ResumeButton", "wait 0.2");
 		Assert.True(canTap("ShieldButton"));
 		Assert.NotEqual(at, shark.position);
+		Assert.True(waitFor(() => health() < 100f, 15));
 		act("tap PauseButton", "tap QuitButton", "wait 0.5");
 		Assert.True(canTap("PlayButton"));
 		Assert.Equal(1f, Time.timeScale);
+		// The bite before Quit is not counted in the next level: a win without a hit is untouchable.
+		act("tap StoreButton", "tap StorePlayButton", "wait 3");
+		Assert.True(waitFor(() => enemies().Length == 2, 10));
+		act("tap AirStrikeButton");
+		Assert.True(waitFor(() => canTap("NextLevelButton"), 6));
+		Assert.Equal(1, PreferenceManager.getUntouchable());
 		noErrors();
 	}
 }
