@@ -40,6 +40,7 @@ public class HudScript : MonoBehaviour {
 		PlayerScript.OnGameOver+=gameOver;
 		AirStrikeScript.OnAirstrikeComplete+=OnAirStrikeComplete;
 		BaseSharkScript.OnEnemyKilled+=OnEnemyKilled;
+		EnemyScript.OnEnemyKilled+=OnEnemyKilled;
 		NewStoreScript.OnStorePlayPressed+=onStoreClosed;
 
 	}
@@ -49,6 +50,7 @@ public class HudScript : MonoBehaviour {
 		PlayerScript.OnGameOver-=gameOver;
 		AirStrikeScript.OnAirstrikeComplete-=OnAirStrikeComplete;
 		BaseSharkScript.OnEnemyKilled-=OnEnemyKilled;
+		EnemyScript.OnEnemyKilled-=OnEnemyKilled;
 		NewStoreScript.OnStorePlayPressed-=onStoreClosed;
 	}
 	public static event Action OnShieldPressed;

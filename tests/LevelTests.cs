@@ -208,6 +208,7 @@ public class LevelTests : LevelTest
 		Assert.InRange(gained[1], 17, 20);
 		Assert.Equal(3, commando.animator.GetInteger("State"));
 		Assert.True(copter.transform.position.y < 5f);
+		Assert.Equal(LMC.g_enemyUnitsRemaining.ToString(), text("HudEnemies"));
 		Assert.True(waitFor(() => !commando.gameObject.activeSelf && !copter.gameObject.activeSelf, 4));
 		noErrors();
 	}
