@@ -40,6 +40,7 @@ public class HudScript : MonoBehaviour {
 		PlayerScript.OnGameOver+=gameOver;
 		AirStrikeScript.OnAirstrikeComplete+=OnAirStrikeComplete;
 		BaseSharkScript.OnEnemyKilled+=OnEnemyKilled;
+		EnemyScript.OnEnemyKilled+=OnEnemyKilled;
 		NewStoreScript.OnStorePlayPressed+=onStoreClosed;
 
 	}
@@ -49,6 +50,7 @@ public class HudScript : MonoBehaviour {
 		PlayerScript.OnGameOver-=gameOver;
 		AirStrikeScript.OnAirstrikeComplete-=OnAirStrikeComplete;
 		BaseSharkScript.OnEnemyKilled-=OnEnemyKilled;
+		EnemyScript.OnEnemyKilled-=OnEnemyKilled;
 		NewStoreScript.OnStorePlayPressed-=onStoreClosed;
 	}
 	public static event Action OnShieldPressed;
@@ -328,6 +330,7 @@ public class HudScript : MonoBehaviour {
 
 	public void onPauseYes(){
 		Methods.resumeGame();
+		Constants.reset();
 		Application.LoadLevel("Menus");
 	}
 	public void onPauseNo(){

@@ -38,6 +38,23 @@ public class LevelTests : LevelTest
 	}
 
 	[Fact]
+	public void missedTutorialKillShotFailsTheLevelAndRetryReplaysTheTutorial()
+	{
+		PreferenceManager.setStoreTutorialShowin();
+		act("wait 0.5", "tap PlayButton", "tap Level1", "tap StorePlayButton", "wait 2", "tap GameWelcomeButton", "wait 3.5",
+			"tap MoveContinueButton", "wait 9", "tap RogerThatButton", "drag -6 0", "wait 13", "tap MissileButton", "wait 6",
+			"tap KillShotContinueButton", "wait 30");
+		// The game stays paused under the fail screen: the guns don't take the shark and end the tutorial.
+		Assert.True(canTap("RetryButton"));
+		Assert.False(PreferenceManager.getGameTutorialShowin());
+		Assert.Equal("1", text("StatLevel"));
+		Assert.True(logged("Level1:Failure"));
+		act("tap RetryButton", "wait 3");
+		Assert.True(canTap("GameWelcomeButton"));
+		noErrors();
+	}
+
+	[Fact]
 	public void winScreenPaysRewardsAndNextPlaysTheNextLevel()
 	{
 		PreferenceManager.updatePlayerXP(80);
@@ -83,8 +100,7 @@ public class LevelTests : LevelTest
 			Assert.True(waitFor(() => canTap("RetryButton"), 8));
 			Assert.Equal("0", text("RewardGems"));
 			Assert.Equal(Constants.killBonus.ToString(), text("RewardCash"));
-			// The guns go on behind the fail screen and take the last shark: the level stays lost and
-			// the player dies once.
+			// The game stays paused behind the fail screen: the level stays lost and the player dies once.
 			float dead = health();
 			act("wait 5");
 			Assert.Equal(dead, health());
@@ -128,6 +144,21 @@ public class LevelTests : LevelTest
 	}
 
 	[Fact]
+	public void bossKilledOnItsWayUnderTheShipBitesNoMore()
+	{
+		playLevel(5);
+		Assert.True(waitFor(() => enemies().Length == 2, 10));
+		act("tap AirStrikeButton", "wait 3", "drag 30 0");
+		Assert.True(waitFor(() => logged("Go under ship"), 25));
+		act("tap AirStrikeButton", "tap MissileButton");
+		Assert.True(waitFor(() => text("HudEnemies") == "0", 2));
+		float left = health();
+		act("wait 8");
+		Assert.Equal(left, health());
+		noErrors();
+	}
+
+	[Fact]
 	public void soldierWalksUpAndShootsUntilAnAirStrikeKillsIt()
 	{
 		playLevel(4);
@@ -153,6 +184,7 @@ public class LevelTests : LevelTest
 		Assert.True(waitFor(() => soldier.tag == "dead", 2));
 		Assert.InRange(Constants.killBonus - bonus, 5, 7);
 		Assert.Equal("soldierDieFront", soldier.anim.clip.name);
+		Assert.Equal("0", text("HudEnemies"));
 		float left = health();
 		Assert.True(waitFor(() => !soldier.gameObject.activeSelf, 4));
 		Assert.Equal(left, health());
