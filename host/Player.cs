@@ -125,13 +125,13 @@ public static class Player
 		foreach (GameObject e in GameObject.FindGameObjectsWithTag("enemy"))
 			Console.WriteLine("enemy: " + e.name + " at " + e.transform.position);
 		foreach (HudScript h in components<HudScript>())
-			Console.WriteLine("hud bars: health " + fill(h.HealthBar) + ", power " + fill(h.PowerBar));
+			Console.WriteLine("hud bars: health " + num(h.HealthBar.transform.localScale.x) + ", power " + num(h.PowerBar.transform.localScale.x));
 		if (GUI.drawn.Count > 0)
-			Console.WriteLine("drawn bars: " + string.Join(", ", GUI.drawn.Select(d => d.image.name + " " + d.position.width.ToString("0.##", CultureInfo.InvariantCulture))));
+			Console.WriteLine("drawn bars: " + string.Join(", ", GUI.drawn.Select(d => d.image.name + " " + num(d.position.width))));
 	}
 
-	static string fill(GameObject bar)
+	static string num(float value)
 	{
-		return bar.transform.localScale.x.ToString("0.##", CultureInfo.InvariantCulture);
+		return value.ToString("0.##", CultureInfo.InvariantCulture);
 	}
 }
