@@ -88,7 +88,7 @@ public static partial class Scenes
 		s.btnBuyGun = Build.button("BuyGunButton", s.GunBuyPanel);
 		s.GunUpgradePanel = Build.obj("GunUpgradePanel", gun);
 		// One price label: the script writes the next damage price to either field.
-		s.txtGunDamageCost = s.txtGunUpgradeCost = Build.text("GunDamageCost", s.GunUpgradePanel);
+		s.txtGunDamageCost = Build.text("GunDamageCost", s.GunUpgradePanel);
 		s.txtCurrentDamage = Build.text("CurrentDamage", s.GunUpgradePanel);
 		s.txtNextDamage = Build.text("NextDamage", s.GunUpgradePanel);
 		s.btnUpgradeGunDamage = Build.button("UpgradeGunButton", s.GunUpgradePanel);

@@ -269,8 +269,9 @@ public class BaseSharkScript : MonoBehaviour {
         Debug.Log ("RECYCLED_________=======");
 
         // The level ends only when the last boss has been recycled, after a further
-        // BOSS_DEATH_DELAY. spawnManager is stored so the delayed call can reach it.
-        if (Constants.isBossShark)
+        // BOSS_DEATH_DELAY. spawnManager is stored so the delayed call can reach it. Only a boss
+        // counts against TOTAL_BOSSES.
+        if (Constants.isBossShark && isBoss)
         {
             Constants.TOTAL_BOSSES--;
             spawnManager = GameObject.FindGameObjectWithTag("SpawnManager").GetComponent<EnemySpawnManager>();

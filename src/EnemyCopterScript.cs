@@ -11,6 +11,8 @@ public class EnemyCopterScript : EnemyScript
 		base.playDeathAnimation ();
 		Constants.killBonus += Methods.getRandomNumber (17, 20);
 		StopCoroutine("rotateAroundPlayer");
+		// The fall below replaces the base death's drop.
+		LeanTween.cancel(gameObject);
 		
 		// 1080 degrees is three full turns over the three-second fall.
 		LeanTween.rotateY (gameObject, 1080, 3f);

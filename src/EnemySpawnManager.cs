@@ -234,8 +234,7 @@ public class EnemySpawnManager : MonoBehaviour
 
 		if (levelBosses > 0)
 		{
-			// While a boss is out, BaseSharkScript counts every recycled shark against
-			// TOTAL_BOSSES, so the bosses wait until the other sharks are dead and recycled.
+			// The bosses wait until the other sharks are dead and recycled.
 			while (LMC.g_enemyUnitsRemaining > levelBosses || GameObject.FindGameObjectsWithTag("dead").Length > 0)
 			{
 				yield return null;

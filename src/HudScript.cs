@@ -222,7 +222,7 @@ public class HudScript : MonoBehaviour {
 		if (PreferenceManager.getAirStrikeLevel()>12){
 			pAirstrikePower=99;
 		}
-		else if (PreferenceManager.getAirStrikeLevel()>12){
+		else if (PreferenceManager.getAirStrikeLevel()>6){
 			pAirstrikePower=66;
 		}
 		else{
@@ -232,7 +232,7 @@ public class HudScript : MonoBehaviour {
 		if (PreferenceManager.getInvisiabilityLevel()>12){
 			pInvulPower=99;
 		}
-		else if (PreferenceManager.getInvisiabilityLevel()>12){
+		else if (PreferenceManager.getInvisiabilityLevel()>6){
 			pInvulPower=66;
 
 		}
@@ -244,7 +244,7 @@ public class HudScript : MonoBehaviour {
 		if (PreferenceManager.getMinesLevel()>12){
 			pMinesPower=99;
 		}
-		else if (PreferenceManager.getMinesLevel()>12){
+		else if (PreferenceManager.getMinesLevel()>6){
 			pMinesPower=66;
 
 		}

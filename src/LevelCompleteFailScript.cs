@@ -216,7 +216,10 @@ public class LevelCompleteFailScript : MonoBehaviour
 
 	private IEnumerator StatAnimate()
 	{
-		yield return new WaitForSeconds(0.5f);
+		// Real time, as the tweens: the fail screen shows while the game is paused.
+		float resumeAt = Time.realtimeSinceStartup + 0.5f;
+		while (Time.realtimeSinceStartup < resumeAt)
+			yield return null;
 		LeanTween.scale(MissionCount, Vector3.one * 2f, CountsAnimDuration).setOnComplete(()=>{
 			LeanTween.scale(MissionCount, Vector3.one, CountsAnimDuration).setOnComplete(HeadshotCountAnim).setUseEstimatedTime(true);
 		}).setUseEstimatedTime(true);

@@ -391,8 +391,8 @@ public class MouseLook : MonoBehaviour
     //HERE THE LOGIC IS THAT AS SOON AS BULLETS ARE FIRED GUNS ANIMATION STARTS AND COROUTINE IS CALLED
     void Update()
     {
-        // Pause and disabled movement only block input while pressed; with the button up, press
-        // and release are still tracked.
+        // Pause and disabled movement block input while pressed; with the button up, press and
+        // release are still tracked, but the guns do not fire.
         if (isPressed)
         {
             if (Methods.isPaused())
@@ -416,7 +416,7 @@ public class MouseLook : MonoBehaviour
                 StartCoroutine(StopBarrel());
             }
         }
-        if (canFire)
+        if (canFire && !Methods.isPaused() && !isMovementDisabled)
         {
             // Raycasts up to 500 units forward from bulletCastPoint; only objects tagged "enemy"
             // are shot.

@@ -96,7 +96,7 @@ public class NewStoreScript : MonoBehaviour
 	}
 	void OnGunUpgradeClicked()
 	{
-		txtGunDamageCost.text = getGunDamagePrice(1).ToString();
+		txtGunDamageCost.text = getGunDamagePrice(gunMoveCounter+1).ToString();
 		Debug.Log("gun upgrade"+Constants.isEnergyBarTweening);
 		// Every handler returns early while the energy bar is animating. This stops purchases,
 		// navigation and a second Play press between tweenPlay and the scene load.
@@ -479,7 +479,7 @@ public class NewStoreScript : MonoBehaviour
 			// Records the price paid before the cost label is refreshed. getGunDamagePrice then
 			// shows the next step up.
 			PreferenceManager.setGunDamagePrice(gunMoveCounter+1,cost);
-			txtGunUpgradeCost.text=getGunDamagePrice(gunMoveCounter+1).ToString();
+			txtGunDamageCost.text=getGunDamagePrice(gunMoveCounter+1).ToString();
 			updateDamageBar(gunMoveCounter+1);
 			gunFullyUpgraded(gunMoveCounter+1);
 			Methods.playSound(upgradeSound);
@@ -609,8 +609,7 @@ public class NewStoreScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Steps back one panel. Returning to the gun panel prices the currently selected gun, not the
-	/// one on display.
+	/// Steps back one panel. Returning to the gun panel prices the gun on display.
 	/// </summary>
 	void onPrev()
 	{
@@ -628,7 +627,7 @@ public class NewStoreScript : MonoBehaviour
 			panelShipUpgrade.gameObject.SetActive(false);
 			panelGunUpgrade.gameObject.SetActive(true);
 			panelSpecialUpgrade.SetActive(false);
-			txtGunDamageCost.text=getGunDamagePrice(PreferenceManager.getSelectedGun()).ToString();
+			txtGunDamageCost.text=getGunDamagePrice(gunMoveCounter+1).ToString();
 			Debug.Log("2SP");
 			break;
 		case Constants.Android_Scene.STORE_SPECIALUPGRADE:

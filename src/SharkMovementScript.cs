@@ -214,6 +214,12 @@ public class SharkMovementScript : MonoBehaviour
         LeanTween.cancel(gameObject);
 
         backsign = 1.0f;
+        movementSpeed = baseSpeed;
+        // A boss stopped mid-attack starts its attack cycle again from step 0.
+        bossAttackCount = 0;
+        hasDived = false;
+        stopBoss = false;
+        isUnderShip = false;
         setDelays();
 
         if (killShot)
@@ -223,7 +229,6 @@ public class SharkMovementScript : MonoBehaviour
         }
         else
         {
-            movementSpeed = baseSpeed;
             Movement = baseMovement;
             rise_delay = Random.Range(RISE_START_MIN, RISE_START_MAX);
             // Invoke looks the method up by its string name, so renaming rise breaks the rise

@@ -12,11 +12,12 @@ public class StoreTutorial : MonoBehaviour {
 	}
 	void OnEnable()
 	{
-		// Once the tutorial is recorded as shown the object switches itself off; OnDisable then
-		// undoes the subscriptions made below.
+		// Once the tutorial is recorded as shown the object switches itself off and subscribes to
+		// nothing.
 		if(PreferenceManager.getStoreTutorialShown())
 		{
 			this.gameObject.SetActive(false);
+			return;
 		}
 		else
 		{

@@ -27,8 +27,7 @@ public class TutorialScript : MonoBehaviour {
 			hud.OnPausePressed();
 			
 			BaseSharkScript.OnEnemyKilled += SharkKilled;
-			// OnDisable removes only the kill handler; OnMissilePressed stays subscribed after
-			// disabling.
+			// Both handlers are removed in OnDisable.
 			HudScript.OnMissilePressed += OnMissileClicked;
 
 			// Level enemy count is set to match the four tutorial kills so the level finishes with
@@ -46,6 +45,7 @@ public class TutorialScript : MonoBehaviour {
 	void OnDisable()
 	{
 		BaseSharkScript.OnEnemyKilled -= SharkKilled;
+		HudScript.OnMissilePressed -= OnMissileClicked;
 	}
 
 	void showTutorialTwo()
