@@ -83,6 +83,10 @@ public class ComponentTests : LevelTest
 		Assert.Equal(2, bullets().Count(b => Mathf.Abs(b.transform.eulerAngles.y - 36f) < 0.1f));
 		act("mouse up", "wait 1.2");
 		Assert.Empty(bullets());
+		// Pitch stops at the 90 degree limit (half of clampInDegrees.y) on the frame a long drag passes
+		// it: the view does not tip over backwards.
+		act("drag 0 40", "wait 0.02");
+		Assert.True(look.forward.z > -0.01f);
 		noErrors();
 	}
 

@@ -181,6 +181,23 @@ public class GameplayTests : LevelTest
 		noErrors();
 	}
 
+	// Past level 6 of its upgrade a power costs 66.
+	[Fact]
+	public void upgradedPowersCostTheMiddlePrice()
+	{
+		PreferenceManager.upgradeInvisiabilityLevel(6);
+		PreferenceManager.upgradeAirStrikeLevel(6);
+		PreferenceManager.upgradeLaserLevel(6);
+		playLevel(2);
+		foreach (string power in new[] { "ShieldButton", "MissileButton", "AirStrikeButton" })
+		{
+			act("tap " + power);
+			Assert.Equal(0.34f, barScale("PowerBar"), 3);
+			act("tap PowerRefillButton");
+		}
+		noErrors();
+	}
+
 	[Fact]
 	public void powersNeedEnoughPowerAndRefillsOnlyWhatIsMissing()
 	{

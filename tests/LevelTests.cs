@@ -105,6 +105,8 @@ public class LevelTests : LevelTest
 			act("wait 5");
 			Assert.Equal(dead, health());
 			Assert.Equal(end, Debug.History.Count(l => l == "Player died"));
+			// The stats animate in real time up to the ad at their end.
+			Assert.Equal(end, Debug.History.Count(l => l.EndsWith("LevelWinFail")));
 			Assert.True(shown("FailText"));
 			Assert.False(canTap("NextLevelButton"));
 			Assert.Equal(3, PreferenceManager.getLevelNumber());

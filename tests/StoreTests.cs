@@ -21,6 +21,11 @@ public class StoreTests : MenuTest
 		Assert.True(PreferenceManager.getIsGunUnLocked(2));
 		Assert.Equal("50", text("Gems"));
 		Assert.False(shown("LockSprite") || canTap("BuyGunButton"));
+		// The damage price is the displayed gun's when its panel opens again or is stepped back to.
+		act("tap PrevButton", "tap GunsButton");
+		Assert.Equal("800", text("GunDamageCost"));
+		act("tap NextButton", "tap PrevButton");
+		Assert.Equal("800", text("GunDamageCost"));
 		act("tap SelectGunButton");
 		Assert.Equal(2, PreferenceManager.getSelectedGun());
 		Assert.True(shown("SelectedSprite"));
