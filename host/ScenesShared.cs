@@ -87,7 +87,7 @@ public static partial class Scenes
 		s.txtGunPrice = Build.text("GunPrice", s.GunBuyPanel);
 		s.btnBuyGun = Build.button("BuyGunButton", s.GunBuyPanel);
 		s.GunUpgradePanel = Build.obj("GunUpgradePanel", gun);
-		// One price label: the script writes the next damage price to either field.
+		// The next damage price of the gun on display.
 		s.txtGunDamageCost = Build.text("GunDamageCost", s.GunUpgradePanel);
 		s.txtCurrentDamage = Build.text("CurrentDamage", s.GunUpgradePanel);
 		s.txtNextDamage = Build.text("NextDamage", s.GunUpgradePanel);
