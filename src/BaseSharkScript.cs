@@ -259,7 +259,7 @@ public class BaseSharkScript : MonoBehaviour {
         healthScript.enabled = true;
         // Health can go below zero, so the fraction passed here can be negative on the killing
         // blow; setHealthBar returns early only after death.
-        healthScript.setHealth((float)health / (float)MAX_HEALTH);
+        healthScript.setHealth(health / MAX_HEALTH);
     }
 
     IEnumerator recycleSelf()

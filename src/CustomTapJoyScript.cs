@@ -25,7 +25,7 @@ public class CustomTapJoyScript : MonoBehaviour
 		// Connection is requested only on Android; other platforms never connect.
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			connectFlags.Add (ENABLE_LOGGING_ANDROID, (object)true);
+			connectFlags.Add (ENABLE_LOGGING_ANDROID, true);
 			
 			TapjoyPlugin.RequestTapjoyConnect ("YOUR_TAPJOY_APP_ID", "YOUR_TAPJOY_SECRET_KEY", connectFlags);
 		}

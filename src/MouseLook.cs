@@ -482,7 +482,7 @@ public class MouseLook : MonoBehaviour
         // the override below.
         int rate = getAirgunRate(CurrentGun);
         if (rate < 90)
-            FIRE_RATE = 1f - (float)(rate * 0.01f);
+            FIRE_RATE = 1f - rate * 0.01f;
         else
             FIRE_RATE = 0.1f;
 
@@ -786,8 +786,7 @@ public class MouseLook : MonoBehaviour
             }
             // Pitch is negated so dragging up tilts the camera upward, since a positive X rotation
             // in Unity looks down.
-            Vector3 localEulerAngles = new Vector3(-rotationY, rotationX, 0);
-            transform.localEulerAngles = localEulerAngles;
+            transform.localEulerAngles = new Vector3(-rotationY, rotationX, 0);
         }
 
 

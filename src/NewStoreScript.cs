@@ -827,7 +827,7 @@ public class NewStoreScript : MonoBehaviour
 		int maxV = STATCONSTANTS.GunMaxCapacity[id-1];
 		
 		int currentV = PreferenceManager.getGunCapacity(id);
-		float per = (float)currentV /(float)maxV;
+		float per = (float)currentV /maxV;
 		float capacityCost = Mathf.Ceil((STATCONSTANTS.GunCapacityBasePrice[id-1] + per*STATCONSTANTS.GunCapacityPriceStep[id-1]));
 		return (int)capacityCost;
 	}
