@@ -34,9 +34,7 @@ public class EnemyCommandoScript : EnemyScript
 	/// are skipped.
 	/// </summary>
 	public override void playDeathAnimation() {
-		// The bonus range matches BONUS_COMANDER_MIN and BONUS_COMANDER_MAX but is written out
-		// here.
-		Constants.killBonus += Methods.getRandomNumber (8, 12);
+		Constants.killBonus += Methods.getRandomNumber (STATCONSTANTS.BONUS_COMANDER_MIN, STATCONSTANTS.BONUS_COMANDER_MAX);
 		animator.SetInteger("State",3);
 	}
 	

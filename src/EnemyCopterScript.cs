@@ -9,7 +9,7 @@ public class EnemyCopterScript : EnemyScript
 	/// </summary>
 	public override void playDeathAnimation() {
 		base.playDeathAnimation ();
-		Constants.killBonus += Methods.getRandomNumber (17, 20);
+		Constants.killBonus += Methods.getRandomNumber (STATCONSTANTS.BONUS_COPTER_MIN, STATCONSTANTS.BONUS_COPTER_MAX);
 		StopCoroutine("rotateAroundPlayer");
 		// The fall below replaces the base death's drop.
 		LeanTween.cancel(gameObject);

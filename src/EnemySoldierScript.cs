@@ -59,7 +59,7 @@ public class EnemySoldierScript : EnemyScript
 		base.playDeathAnimation ();
 		// Hiding the head area stops headshots from landing on a dead soldier.
 		HeadArea.SetActive (false);
-		Constants.killBonus += Methods.getRandomNumber (5, 7);
+		Constants.killBonus += Methods.getRandomNumber (STATCONSTANTS.BONUS_SOLDIER_MIN, STATCONSTANTS.BONUS_SOLDIER_MAX);
 		clip = anim.GetClip ("soldierDieFront");
 		anim.clip = clip;
 		anim.Play ();

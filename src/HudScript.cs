@@ -154,11 +154,11 @@ public class HudScript : MonoBehaviour {
 
 
 	public void OnHealthBtnPressed(){
-		if (PreferenceManager.getPlayerCoins()>=1){
-		if (player.getHealth()<100){
-			PreferenceManager.decrementPlayerCoins(1);
-			player.setHealth(100f);
-			updateHealthBar(100f);
+		if (PreferenceManager.getPlayerCoins()>=STATCONSTANTS.HEALTH_REFILL_PRICE){
+		if (player.getHealth()<STATCONSTANTS.MAX_HEALTH){
+			PreferenceManager.decrementPlayerCoins(STATCONSTANTS.HEALTH_REFILL_PRICE);
+			player.setHealth(STATCONSTANTS.MAX_HEALTH);
+			updateHealthBar(STATCONSTANTS.MAX_HEALTH);
 			UpdateCoin();
 			Methods.playSound(plusBtnSound);
 						}
@@ -168,10 +168,10 @@ public class HudScript : MonoBehaviour {
 
 	public void OnPowerUpBtnPressed(){
 		Debug.Log ("Pressed");
-		if (PreferenceManager.getPlayerCoins()>=1){
-				if (currentPower<100){
-					currentPower=100f;
-				PreferenceManager.decrementPlayerCoins(1);
+		if (PreferenceManager.getPlayerCoins()>=STATCONSTANTS.POWER_REFILL_PRICE){
+				if (currentPower<STATCONSTANTS.MAX_POWER){
+					currentPower=STATCONSTANTS.MAX_POWER;
+				PreferenceManager.decrementPlayerCoins(STATCONSTANTS.POWER_REFILL_PRICE);
 					updatePowerBar();
 					UpdateCoin();
 					Methods.playSound(plusBtnSound);
@@ -219,37 +219,37 @@ public class HudScript : MonoBehaviour {
 	}
 
 	void setPowerValues(){
-		if (PreferenceManager.getAirStrikeLevel()>12){
-			pAirstrikePower=99;
+		if (PreferenceManager.getAirStrikeLevel()>STATCONSTANTS.LV_POWER_ADVANCED){
+			pAirstrikePower=STATCONSTANTS.ADVANCED_POWER;
 		}
-		else if (PreferenceManager.getAirStrikeLevel()>6){
-			pAirstrikePower=66;
-		}
-		else{
-			pAirstrikePower=33;
-		}
-
-		if (PreferenceManager.getInvisiabilityLevel()>12){
-			pInvulPower=99;
-		}
-		else if (PreferenceManager.getInvisiabilityLevel()>6){
-			pInvulPower=66;
-
+		else if (PreferenceManager.getAirStrikeLevel()>STATCONSTANTS.LV_POWER_INTERMEDIATE){
+			pAirstrikePower=STATCONSTANTS.INTERMEDIATE_POWER;
 		}
 		else{
-			pInvulPower=33;
-
+			pAirstrikePower=STATCONSTANTS.PRIMARY_POWER;
 		}
 
-		if (PreferenceManager.getMinesLevel()>12){
-			pMinesPower=99;
+		if (PreferenceManager.getInvisiabilityLevel()>STATCONSTANTS.LV_POWER_ADVANCED){
+			pInvulPower=STATCONSTANTS.ADVANCED_POWER;
 		}
-		else if (PreferenceManager.getMinesLevel()>6){
-			pMinesPower=66;
+		else if (PreferenceManager.getInvisiabilityLevel()>STATCONSTANTS.LV_POWER_INTERMEDIATE){
+			pInvulPower=STATCONSTANTS.INTERMEDIATE_POWER;
 
 		}
 		else{
-			pMinesPower=33;
+			pInvulPower=STATCONSTANTS.PRIMARY_POWER;
+
+		}
+
+		if (PreferenceManager.getMinesLevel()>STATCONSTANTS.LV_POWER_ADVANCED){
+			pMinesPower=STATCONSTANTS.ADVANCED_POWER;
+		}
+		else if (PreferenceManager.getMinesLevel()>STATCONSTANTS.LV_POWER_INTERMEDIATE){
+			pMinesPower=STATCONSTANTS.INTERMEDIATE_POWER;
+
+		}
+		else{
+			pMinesPower=STATCONSTANTS.PRIMARY_POWER;
 
 		}
 	}

@@ -726,9 +726,9 @@ public class NewStoreScript : MonoBehaviour
 	/// </summary>
 	private int getPowerCoinStep(int powerLevel)
 	{
-		if(powerLevel < 6)
+		if(powerLevel < STATCONSTANTS.LV_POWER_INTERMEDIATE)
 			return 2;
-		else if(powerLevel < 12)
+		else if(powerLevel < STATCONSTANTS.LV_POWER_ADVANCED)
 			return 3;
 		else
 			return 4;
