@@ -122,7 +122,7 @@ public class EnemySpawnManager : MonoBehaviour
 	/// </summary>
 	public void startSpawning()
 	{
-		if (!PreferenceManager.getGameTutorialShowin())
+		if (!PreferenceManager.getGameTutorialShown())
 		{
 			Debug.Log("Tutorial level: TutorialScript spawns the sharks");
 			return;

@@ -36,7 +36,7 @@ public class HudScript : MonoBehaviour {
 
 
 	void OnEnable(){
-		PlayerScript.OnShieldDisaled +=onShieldDisabled;
+		PlayerScript.OnShieldDisabled +=onShieldDisabled;
 		PlayerScript.OnGameOver+=gameOver;
 		AirStrikeScript.OnAirstrikeComplete+=OnAirStrikeComplete;
 		BaseSharkScript.OnEnemyKilled+=OnEnemyKilled;
@@ -46,7 +46,7 @@ public class HudScript : MonoBehaviour {
 	}
 
 	void OnDisable(){
-		PlayerScript.OnShieldDisaled -=onShieldDisabled;
+		PlayerScript.OnShieldDisabled -=onShieldDisabled;
 		PlayerScript.OnGameOver-=gameOver;
 		AirStrikeScript.OnAirstrikeComplete-=OnAirStrikeComplete;
 		BaseSharkScript.OnEnemyKilled-=OnEnemyKilled;
@@ -91,7 +91,7 @@ public class HudScript : MonoBehaviour {
 
 
 	void updatePowerCapacity(){
-		  currentPower=PreferenceManager.getPlayePower();
+		  currentPower=PreferenceManager.getPlayerPower();
 		updatePowerBar();
 
 	}
@@ -113,7 +113,7 @@ public class HudScript : MonoBehaviour {
 			player.enableShield();
 			isShieldOn=true;
 			Methods.playSound(plusBtnSound);
-			if (!PreferenceManager.getGameTutorialShowin()){
+			if (!PreferenceManager.getGameTutorialShown()){
 				if (OnShieldPressed!=null)
 				OnShieldPressed();
 			}
@@ -142,7 +142,7 @@ public class HudScript : MonoBehaviour {
 			Constants.LASER_DAMAGE=100+l*5;
 			mine.fireMissile(player.transform.position);
 			Methods.playSound(minePlotSound);
-			if (!PreferenceManager.getGameTutorialShowin()){
+			if (!PreferenceManager.getGameTutorialShown()){
 				if (OnMissilePressed!=null)
 					OnMissilePressed();
 			}
@@ -175,7 +175,7 @@ public class HudScript : MonoBehaviour {
 					updatePowerBar();
 					UpdateCoin();
 					Methods.playSound(plusBtnSound);
-				if (!PreferenceManager.getGameTutorialShowin()){
+				if (!PreferenceManager.getGameTutorialShown()){
 						if (OnRefillBtnPressed!=null)
 							OnRefillBtnPressed();
 					}
@@ -211,11 +211,11 @@ public class HudScript : MonoBehaviour {
 	}
 
 	void updatePowerBar(){
-		PowerBar.transform.localScale=new Vector3(currentPower/(PreferenceManager.getPlayePower()),1,1);
+		PowerBar.transform.localScale=new Vector3(currentPower/(PreferenceManager.getPlayerPower()),1,1);
 	}
 
 	public void updateHealthBar(float currentHealth){
-		HealthBar.transform.localScale=new Vector3(currentHealth/(PreferenceManager.getPlayeHealth()),1,1);
+		HealthBar.transform.localScale=new Vector3(currentHealth/(PreferenceManager.getPlayerHealth()),1,1);
 	}
 
 	void setPowerValues(){
@@ -229,10 +229,10 @@ public class HudScript : MonoBehaviour {
 			pAirstrikePower=STATCONSTANTS.PRIMARY_POWER;
 		}
 
-		if (PreferenceManager.getInvisiabilityLevel()>STATCONSTANTS.LV_POWER_ADVANCED){
+		if (PreferenceManager.getShieldLevel()>STATCONSTANTS.LV_POWER_ADVANCED){
 			pInvulPower=STATCONSTANTS.ADVANCED_POWER;
 		}
-		else if (PreferenceManager.getInvisiabilityLevel()>STATCONSTANTS.LV_POWER_INTERMEDIATE){
+		else if (PreferenceManager.getShieldLevel()>STATCONSTANTS.LV_POWER_INTERMEDIATE){
 			pInvulPower=STATCONSTANTS.INTERMEDIATE_POWER;
 
 		}
@@ -261,7 +261,7 @@ public class HudScript : MonoBehaviour {
 
 	void gameOver(){
 		
-		bar.updateCashAndGemsWithotTween();
+		bar.updateCashAndGemsWithoutTween();
 		player.hitSprite.gameObject.SetActive(false);
 		Methods.pauseGame();
 		Constants.isGameOver=true;

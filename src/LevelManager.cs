@@ -31,7 +31,7 @@ public class LevelManager
 	public int calculateStagebonus(float health)
 	{
 		int bonus = STATCONSTANTS.BONUS_LEVEL_COMPLETION;
-		if (health >= PreferenceManager.getPlayeHealth() * GOOD_HEALTH_PART)
+		if (health >= PreferenceManager.getPlayerHealth() * GOOD_HEALTH_PART)
 			bonus += STATCONSTANTS.BONUS_GOOD_HEALTH;
 		if (isBossLevel)
 			bonus += STATCONSTANTS.BONUS_BOSS_LEVEL;

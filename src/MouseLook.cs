@@ -591,7 +591,7 @@ public class MouseLook : MonoBehaviour
         }
     }
 
-    public void OnTap(GameObject enemyPlane)
+    public void OnTap(GameObject enemy)
     {
         // Capacity and the shot count are floats compared to an int, so capacity 250 allows
         // exactly 250 shots before the reload branch below is taken.
@@ -627,7 +627,7 @@ public class MouseLook : MonoBehaviour
 
                 StartCoroutine("enableFire");
 
-                BaseSharkScript bScript = enemyPlane.GetComponent<BaseSharkScript>();
+                BaseSharkScript bScript = enemy.GetComponent<BaseSharkScript>();
                 if (bScript != null)
                 {
                     bScript.setDamage(mBulletDamage);

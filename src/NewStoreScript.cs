@@ -224,10 +224,10 @@ public class NewStoreScript : MonoBehaviour
 		 txtHealthVoltTitle.text = "Health Level";
 		 // Animates from the number currently shown, so txtCurrentHealth must already hold an
 		 // integer or Convert.ToInt32 throws.
-		 Methods.AnimateText(this,txtCurrentHealth, System.Convert.ToInt32(txtCurrentHealth.text), PreferenceManager.getPlayeHealth(), 0.2f);
-		 Methods.AnimateText(this,txtNextHealth, PreferenceManager.getPlayeHealth(), PreferenceManager.getPlayeHealth() + 10, 1f);
-		 txtCurrentHealth.text = PreferenceManager.getPlayeHealth().ToString();
-		 txtNextHealth.text = (PreferenceManager.getPlayeHealth() + 10).ToString();
+		 Methods.AnimateText(this,txtCurrentHealth, System.Convert.ToInt32(txtCurrentHealth.text), PreferenceManager.getPlayerHealth(), 0.2f);
+		 Methods.AnimateText(this,txtNextHealth, PreferenceManager.getPlayerHealth(), PreferenceManager.getPlayerHealth() + 10, 1f);
+		 txtCurrentHealth.text = PreferenceManager.getPlayerHealth().ToString();
+		 txtNextHealth.text = (PreferenceManager.getPlayerHealth() + 10).ToString();
 		 txtHealthUpgradeCost.text = getHealthCost().ToString();
 		 VoltHealthSprite.SetSprite(24);
 	}
@@ -235,10 +235,10 @@ public class NewStoreScript : MonoBehaviour
 	{
 		 isHealthSelected = false;
 		 txtHealthVoltTitle.text = "Volt Level";
-		 Methods.AnimateText(this,txtCurrentHealth, System.Convert.ToInt32(txtCurrentHealth.text), PreferenceManager.getPlayePower(), 0.2f);
-		 Methods.AnimateText(this,txtNextHealth, PreferenceManager.getPlayePower(), PreferenceManager.getPlayePower() + 5, 0.2f);
-		 txtCurrentHealth.text = PreferenceManager.getPlayePower().ToString();
-		 txtNextHealth.text = (PreferenceManager.getPlayePower() + 5).ToString();
+		 Methods.AnimateText(this,txtCurrentHealth, System.Convert.ToInt32(txtCurrentHealth.text), PreferenceManager.getPlayerPower(), 0.2f);
+		 Methods.AnimateText(this,txtNextHealth, PreferenceManager.getPlayerPower(), PreferenceManager.getPlayerPower() + 5, 0.2f);
+		 txtCurrentHealth.text = PreferenceManager.getPlayerPower().ToString();
+		 txtNextHealth.text = (PreferenceManager.getPlayerPower() + 5).ToString();
 		 txtHealthUpgradeCost.text = getVoltCost().ToString();
 		 VoltHealthSprite.SetSprite(25);
 	}
@@ -311,10 +311,10 @@ public class NewStoreScript : MonoBehaviour
 		 // txtCurrentSpecial must already hold an integer for Convert.ToInt32. Exactly one of
 		 // isShield, isLaser and isAirStrike is set true, which decides which branch
 		 // onShieldUpgradePressed takes.
-		 Methods.AnimateText(this,txtCurrentSpecial, System.Convert.ToInt32(txtCurrentSpecial.text), PreferenceManager.getInvisiabilityLevel(), 0.2f);
-		 Methods.AnimateText(this,txtNextSpecial, PreferenceManager.getInvisiabilityLevel(), PreferenceManager.getInvisiabilityLevel()+1, 1f);
-		 txtCurrentSpecial.text = PreferenceManager.getInvisiabilityLevel().ToString();
-		 txtNextSpecial.text = (PreferenceManager.getInvisiabilityLevel()+1).ToString();
+		 Methods.AnimateText(this,txtCurrentSpecial, System.Convert.ToInt32(txtCurrentSpecial.text), PreferenceManager.getShieldLevel(), 0.2f);
+		 Methods.AnimateText(this,txtNextSpecial, PreferenceManager.getShieldLevel(), PreferenceManager.getShieldLevel()+1, 1f);
+		 txtCurrentSpecial.text = PreferenceManager.getShieldLevel().ToString();
+		 txtNextSpecial.text = (PreferenceManager.getShieldLevel()+1).ToString();
 		 txtSpecialUpgradeCost.text = getInvulCost().ToString();
 		 txtSpecial.text = "Shield level";
 		isShield = true;
@@ -365,7 +365,7 @@ public class NewStoreScript : MonoBehaviour
 				}
 				GA.API.Design.NewEvent("Level"+PreferenceManager.getLevelNumber()+":Upgrade:Invulnerability");
 				
-				PreferenceManager.upgradeInvisiabilityLevel(1);
+				PreferenceManager.upgradeShieldLevel(1);
 
 				PreferenceManager.decrementPlayerCoins(invulCost);
 				
@@ -647,7 +647,7 @@ public class NewStoreScript : MonoBehaviour
 	/// </summary>
 	public int getHealthCost()
 	{
-		int price = PreferenceManager.getHealhPrice();
+		int price = PreferenceManager.getHealthPrice();
 		Debug.Log("Price"+price);
 		if(price == 0)
 		{
@@ -710,7 +710,7 @@ public class NewStoreScript : MonoBehaviour
 	/// </summary>
 	public int getLaserCost()
 	{
-		int price = PreferenceManager.getrocketPrice();
+		int price = PreferenceManager.getRocketPrice();
 		Debug.Log("Price"+price);
 		if(price == 0)
 		{
@@ -897,8 +897,8 @@ public class NewStoreScript : MonoBehaviour
 	private void reduceEnergyBar()
 	{
 		Debug.Log("reduce energy bar");
-		Vector3 cureFinalScale = new Vector3(EnergyHandler.GetInstance().getEnergyInPercent(),1f,1f);
-		LeanTween.scale(topBar.energyBar, cureFinalScale, 0.5f).setOnComplete(startLevelCode);
+		Vector3 finalScale = new Vector3(EnergyHandler.GetInstance().getEnergyInPercent(),1f,1f);
+		LeanTween.scale(topBar.energyBar, finalScale, 0.5f).setOnComplete(startLevelCode);
 	}
 	
 	/// <summary>

@@ -17,7 +17,7 @@ public class PlayerScript : MonoBehaviour
 	/// <summary>
 	/// Raised when the shield's time runs out.
 	/// </summary>
-	public static event Action OnShieldDisaled;
+	public static event Action OnShieldDisabled;
 
 	// Shield time is the base time plus a step for each shield (invisibility) level: level 1 gives
 	// 6 s, level 12 gives 11.5 s.
@@ -43,7 +43,7 @@ public class PlayerScript : MonoBehaviour
 
 	void Awake()
 	{
-		health = PreferenceManager.getPlayeHealth();
+		health = PreferenceManager.getPlayerHealth();
 	}
 
 	public float getHealth()
@@ -105,7 +105,7 @@ public class PlayerScript : MonoBehaviour
 
 	public void enableShield()
 	{
-		float shieldTime = SHIELD_BASE_TIME + PreferenceManager.getInvisiabilityLevel() * SHIELD_TIME_PER_LEVEL;
+		float shieldTime = SHIELD_BASE_TIME + PreferenceManager.getShieldLevel() * SHIELD_TIME_PER_LEVEL;
 		Debug.Log("Shield on for " + shieldTime);
 		isShieldOn = true;
 		CancelInvoke("disableShield");
@@ -115,9 +115,9 @@ public class PlayerScript : MonoBehaviour
 	void disableShield()
 	{
 		isShieldOn = false;
-		if (OnShieldDisaled != null)
+		if (OnShieldDisabled != null)
 		{
-			OnShieldDisaled();
+			OnShieldDisabled();
 		}
 	}
 
@@ -133,7 +133,7 @@ public class PlayerScript : MonoBehaviour
 	public void updatePlayerDetails()
 	{
 		controlScript.updateGunAndRate();
-		health = PreferenceManager.getPlayeHealth();
+		health = PreferenceManager.getPlayerHealth();
 		hud.updateHealthBar(health);
 		hud.updateHUD();
 	}
@@ -144,7 +144,7 @@ public class PlayerScript : MonoBehaviour
 	/// </summary>
 	public void directStart()
 	{
-		health = PreferenceManager.getPlayeHealth();
+		health = PreferenceManager.getPlayerHealth();
 		isGameOver = false;
 
 		controlScript.showGuns();

@@ -61,12 +61,12 @@ public class PreferenceManager {
 		return getBool("StoreTutorialShown", false);
 	}
 
-	public static void setStoreTutorialShowin()
+	public static void setStoreTutorialShown()
 	{
 		setBool("StoreTutorialShown", true);
 	}
 
-	public static bool getGameTutorialShowin()
+	public static bool getGameTutorialShown()
 	{
 		return getBool("GameTutorialShown", false);
 	}
@@ -140,7 +140,7 @@ public class PreferenceManager {
 	}
 
 	// Ship
-	public static int getPlayeHealth()
+	public static int getPlayerHealth()
 	{
 		return PlayerPrefs.GetInt("PlayerHealth", (int)STATCONSTANTS.MAX_HEALTH);
 	}
@@ -150,7 +150,7 @@ public class PreferenceManager {
 		addInt("PlayerHealth", (int)STATCONSTANTS.MAX_HEALTH, amount);
 	}
 
-	public static int getPlayePower()
+	public static int getPlayerPower()
 	{
 		return PlayerPrefs.GetInt("PlayerPower", (int)STATCONSTANTS.MAX_POWER);
 	}
@@ -160,7 +160,7 @@ public class PreferenceManager {
 		addInt("PlayerPower", (int)STATCONSTANTS.MAX_POWER, amount);
 	}
 
-	public static int getHealhPrice()
+	public static int getHealthPrice()
 	{
 		return PlayerPrefs.GetInt("HealthPrice", 0);
 	}
@@ -181,12 +181,12 @@ public class PreferenceManager {
 	}
 
 	// Powers: levels start at 1 (STATCONSTANTS.LV_POWER_PRIMARY)
-	public static int getInvisiabilityLevel()
+	public static int getShieldLevel()
 	{
 		return PlayerPrefs.GetInt("ShieldLevel", STATCONSTANTS.LV_POWER_PRIMARY);
 	}
 
-	public static void upgradeInvisiabilityLevel(int amount)
+	public static void upgradeShieldLevel(int amount)
 	{
 		addInt("ShieldLevel", STATCONSTANTS.LV_POWER_PRIMARY, amount);
 	}
@@ -232,7 +232,7 @@ public class PreferenceManager {
 	}
 
 	// The laser's price is kept under the rocket key.
-	public static int getrocketPrice()
+	public static int getRocketPrice()
 	{
 		return PlayerPrefs.GetInt("RocketPrice", 0);
 	}

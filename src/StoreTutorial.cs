@@ -115,7 +115,7 @@ public class StoreTutorial : MonoBehaviour {
 		bg.SetActive(false);
 		enableColliders();
 		// Saved only at the very end, so quitting part way shows the tutorial again next time.
-		PreferenceManager.setStoreTutorialShowin();
+		PreferenceManager.setStoreTutorialShown();
 	}
 
 	private void disableColliders()

@@ -31,7 +31,7 @@ public class TopBarScript : MonoBehaviour {
 	void OnEnable()
 	{
 		btnBack.OnClick += onBackPressed;
-		updateCashAndGemsWithotTween();
+		updateCashAndGemsWithoutTween();
 		updateEnergyBar();
 	}
 
@@ -106,14 +106,14 @@ public class TopBarScript : MonoBehaviour {
 		// A coroutine needs an active object.
 		if(!gameObject.activeInHierarchy)
 		{
-			updateCashAndGemsWithotTween();
+			updateCashAndGemsWithoutTween();
 			return;
 		}
 		Methods.AnimateText(this, txtCash, getLabelValue(txtCash), PreferenceManager.getPlayerCash(), labelTweenTime);
 		Methods.AnimateText(this, txtGems, getLabelValue(txtGems), PreferenceManager.getPlayerCoins(), labelTweenTime);
 	}
 
-	public void updateCashAndGemsWithotTween()
+	public void updateCashAndGemsWithoutTween()
 	{
 		Methods.UpdateText(txtCash, PreferenceManager.getPlayerCash().ToString());
 		Methods.UpdateText(txtGems, PreferenceManager.getPlayerCoins().ToString());

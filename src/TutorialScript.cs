@@ -19,7 +19,7 @@ public class TutorialScript : MonoBehaviour {
 	void OnEnable()
 	{
 		// Finding the SpawnManager tag requires that object in the scene, or the lookup throws.
-		if(!PreferenceManager.getGameTutorialShowin())
+		if(!PreferenceManager.getGameTutorialShown())
 		{
 			spawnManager = GameObject.FindGameObjectWithTag("SpawnManager").GetComponent<EnemySpawnManager>();
 			disableAllBtns();
@@ -106,7 +106,7 @@ public class TutorialScript : MonoBehaviour {
 		switch(killCounter)
 		{
 		case 1:
-			Invoke("showInsctructionDialog",3f);
+			Invoke("showInstructionDialog",3f);
 			break;
 
 		case 2:
@@ -159,7 +159,7 @@ public class TutorialScript : MonoBehaviour {
 		spawnManager.spawnTutorialSharks(1,true);
 	}
 
-	public void showInsctructionDialog()
+	public void showInstructionDialog()
 	{
 		instructionDialogue.SetActive(true);
 		instructionArrow.SetActive(true);

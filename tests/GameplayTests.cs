@@ -9,7 +9,7 @@ public abstract class LevelTest : GameTest
 {
 	protected void playLevel(int level)
 	{
-		PreferenceManager.setStoreTutorialShowin();
+		PreferenceManager.setStoreTutorialShown();
 		PreferenceManager.setGameTutorialShown();
 		PreferenceManager.setLevelNumber(level);
 		act("wait 0.5", "tap StoreButton", "tap StorePlayButton", "wait 3");
@@ -185,7 +185,7 @@ public class GameplayTests : LevelTest
 	[Fact]
 	public void upgradedPowersCostTheMiddlePrice()
 	{
-		PreferenceManager.upgradeInvisiabilityLevel(6);
+		PreferenceManager.upgradeShieldLevel(6);
 		PreferenceManager.upgradeAirStrikeLevel(6);
 		PreferenceManager.upgradeLaserLevel(6);
 		playLevel(2);

@@ -13,7 +13,7 @@ public abstract class MenuTest : GameTest
 	// The store from the main menu, its tutorial done on an earlier visit.
 	protected void openStore()
 	{
-		PreferenceManager.setStoreTutorialShowin();
+		PreferenceManager.setStoreTutorialShown();
 		act("wait 1", "tap StoreButton");
 	}
 }
@@ -101,7 +101,7 @@ public class LaunchAndMenuTests : MenuTest
 	[Fact]
 	public void levelMapOpensStoreFromCurrentLevelAndGoesBack()
 	{
-		PreferenceManager.setStoreTutorialShowin();
+		PreferenceManager.setStoreTutorialShown();
 		act("wait 1", "tap PlayButton", "wait 1", "tap Level1");
 		Assert.True(canTap("GunsButton") && canTap("StorePlayButton"));
 		act("tap TopBarBack");

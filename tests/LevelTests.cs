@@ -29,7 +29,7 @@ public class LevelTests : LevelTest
 		act("tap KillShotContinueButton", "drag 6 0", "wait 20");
 		Assert.True(logged("Kill Shot"));
 		Assert.True(canTap("TutorialCompleteButton"));
-		Assert.True(PreferenceManager.getGameTutorialShowin());
+		Assert.True(PreferenceManager.getGameTutorialShown());
 		act("tap TutorialCompleteButton", "wait 3");
 		Assert.True(canTap("NextLevelButton"));
 		Assert.Equal("1", text("StatLevel"));
@@ -40,13 +40,13 @@ public class LevelTests : LevelTest
 	[Fact]
 	public void missedTutorialKillShotFailsTheLevelAndRetryReplaysTheTutorial()
 	{
-		PreferenceManager.setStoreTutorialShowin();
+		PreferenceManager.setStoreTutorialShown();
 		act("wait 0.5", "tap PlayButton", "tap Level1", "tap StorePlayButton", "wait 2", "tap GameWelcomeButton", "wait 3.5",
 			"tap MoveContinueButton", "wait 9", "tap RogerThatButton", "drag -6 0", "wait 13", "tap MissileButton", "wait 6",
 			"tap KillShotContinueButton", "wait 30");
 		// The game stays paused under the fail screen: the guns don't take the shark and end the tutorial.
 		Assert.True(canTap("RetryButton"));
-		Assert.False(PreferenceManager.getGameTutorialShowin());
+		Assert.False(PreferenceManager.getGameTutorialShown());
 		Assert.Equal("1", text("StatLevel"));
 		Assert.True(logged("Level1:Failure"));
 		act("tap RetryButton", "wait 3");

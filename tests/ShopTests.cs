@@ -7,7 +7,7 @@ public class ShopTests : MenuTest
 	[Fact]
 	public void shopShowsBalancesAndOffersStayUnpaid()
 	{
-		PreferenceManager.setStoreTutorialShowin();
+		PreferenceManager.setStoreTutorialShown();
 		act("wait 1");
 		Assert.True(logged("billingSupportedEvent") && logged("queryInventorySucceededEvent. total purchases: 0"));
 		act("tap CashPlusButton");

@@ -80,7 +80,7 @@ public class StoreTests : MenuTest
 		act("wait 1");
 		Assert.Equal("130", text("CurrentHealth"));
 		Assert.Equal("140", text("NextHealth"));
-		Assert.Equal(130, PreferenceManager.getPlayeHealth());
+		Assert.Equal(130, PreferenceManager.getPlayerHealth());
 		Assert.Equal(1000 - 364, PreferenceManager.getPlayerCash());
 		act("tap VoltTab");
 		Assert.Equal("Volt Level", text("HealthVoltTitle"));
@@ -90,7 +90,7 @@ public class StoreTests : MenuTest
 			act("tap UpgradeHealthButton");
 		}
 		Assert.Equal("13", text("HealthUpgradeCost"));
-		Assert.Equal(115, PreferenceManager.getPlayePower());
+		Assert.Equal(115, PreferenceManager.getPlayerPower());
 		Assert.Equal(100 - 27, PreferenceManager.getPlayerCoins());
 		Assert.Equal(1000 - 364, PreferenceManager.getPlayerCash());
 		noErrors();
@@ -120,7 +120,7 @@ public class StoreTests : MenuTest
 			Assert.Equal("3", text("CurrentSpecial"));
 		}
 		Assert.Equal(gems, PreferenceManager.getPlayerCoins());
-		Assert.Equal(3, PreferenceManager.getInvisiabilityLevel());
+		Assert.Equal(3, PreferenceManager.getShieldLevel());
 		Assert.Equal(3, PreferenceManager.getAirStrikeLevel());
 		Assert.Equal(3, PreferenceManager.getLaserLevel());
 		noErrors();
@@ -159,7 +159,7 @@ public class StoreTests : MenuTest
 	[Fact]
 	public void storeStepsThroughPanelsAndGoesBackToMenus()
 	{
-		PreferenceManager.setStoreTutorialShowin();
+		PreferenceManager.setStoreTutorialShown();
 		act("wait 1", "tap PlayButton", "wait 1", "tap Level1", "tap GunsButton", "tap NextButton");
 		Assert.True(canTap("UpgradeHealthButton"));
 		Assert.False(canTap("UpgradeGunButton"));
