@@ -191,7 +191,7 @@ public class EnemyScript : MonoBehaviour
 	}
 	
 	public void lookAtPlayer() {
-		transform.LookAt (GameObject.FindGameObjectWithTag ("Player").gameObject.transform.position);
+		transform.LookAt (GameObject.FindGameObjectWithTag ("Player").transform.position);
 		transform.eulerAngles = new Vector3 (0, transform.eulerAngles.y, 0);
 	}
 

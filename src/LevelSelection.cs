@@ -53,13 +53,13 @@ public class LevelSelection : MonoBehaviour {
 		{
 			if(i<(currentLevel%16)-1)
 			{
-				levels[i].gameObject.collider.enabled = false;
-				levels[i].gameObject.GetComponent<tk2dSprite>().SetSprite(9);
+				levels[i].collider.enabled = false;
+				levels[i].GetComponent<tk2dSprite>().SetSprite(9);
 			} 
 			else if(i == (currentLevel%16)-1)
 			{
-				levels[i].gameObject.collider.enabled = true;
-				levels[i].gameObject.GetComponent<tk2dSprite>().SetSprite(9);
+				levels[i].collider.enabled = true;
+				levels[i].GetComponent<tk2dSprite>().SetSprite(9);
 				Dot.transform.parent = levels[i].transform;
 				Dot.transform.localRotation = Quaternion.identity;
 				Dot.transform.localPosition = Vector3.zero;
@@ -68,7 +68,7 @@ public class LevelSelection : MonoBehaviour {
 			} 
 			else if(i > (currentLevel%16)-1)
 			{
-				levels[i].gameObject.collider.enabled = false;
+				levels[i].collider.enabled = false;
 			}
 		}
 		

@@ -415,8 +415,7 @@ public class SharkMovementScript : MonoBehaviour
                 hasJumped = true;
 
             }
-            Vector3 fwd = new Vector3(transform.forward.x, transform.forward.y, transform.forward.z);
-            transform.position              += fwd * movementSpeed * Time.deltaTime;
+            transform.position              += transform.forward * movementSpeed * Time.deltaTime;
             yield return Methods._sync(this);
         }
 
